@@ -1,0 +1,5 @@
+namespace SolviZa.ScenarioFrameworkCore
+{
+    // When methods need a very common delegate, then do it here
+    public delegate void SimpleDelegate<TType>(TType sender);
+}
