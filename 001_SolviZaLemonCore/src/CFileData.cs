@@ -7,21 +7,6 @@ using System.Reflection;
 
 namespace SolviZa.LemonCore
 {
-    /// <summary>
-    /// Values are stored as ints in saved files, so new members go at the end and existing ones
-    /// keep their positions.
-    /// </summary>
-    enum TFileData
-    {
-        AssessmentData,
-        FilterAssessmentData,
-        PlayerSessionData,
-        ProtocolAssessmentData,
-        SingleSessionData,
-        AttentionData,
-        GameData
-    }
-
     static class FileDataTypes
     {
         static Dictionary<TFileData, Type> EnumAssociations;

@@ -61,7 +61,7 @@ namespace SolviZa.LemonCore
 		/// Only one file version exists, so any older version reaching here is unexpected and
 		/// aborts the load.
 		/// </summary>
-		protected override void Baptize(int dirtyVersion, ScenarioFrameworkCore.CFileReadWrite fileReadWrite)
+		protected override void Baptize(int dirtyVersion, CFileReadWrite fileReadWrite)
 		{
 			throw new Exception("Unexpected Settings version " + dirtyVersion);
 		}

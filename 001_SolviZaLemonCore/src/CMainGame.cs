@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SolviZa.EegCore;
 using SolviZa.LemonCore.AssessmentScenario;
-using SolviZa.LemonCore.CustomControls;
 using SolviZa.LemonCore.FrontEndScenario;
 using SolviZa.LemonCore.LoadingScenario;
 using SolviZa.LemonCore.Sports.AttentionFootballScenario;
@@ -12,7 +11,6 @@ using SolviZa.ScenarioFrameworkCore;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
-using SolviZa.ScenarioFrameworkCore;
 
 namespace SolviZa.LemonCore
 {
@@ -167,7 +165,7 @@ namespace SolviZa.LemonCore
 			Platform.GetResumeManager().Update(gameTime);
 
 			// Run the active scenario if a resume message is not present.
-			if (ResumeDialog != null && ResumeDialog.State != TDialogState.Active)
+			if (ResumeDialog != null && ResumeDialog.State != TDialogState.Open)
 				SafeDispose.Dispose(ref ResumeDialog);
 
 			if (ResumeDialog == null)
@@ -277,7 +275,7 @@ namespace SolviZa.LemonCore
 
 		private void StartResumeDialog(string text)
 		{
-			ResumeDialog = Platform.ShowSimpleDialog("Welcome Back!", text, TDialogStyle.OK);
+			ResumeDialog = Platform.ShowSimpleDialog("Welcome Back!", text, TDialogStyle.Ok);
 		}
 
 		private CEegConnectionManager ConnectionManager;

@@ -1,13 +1,13 @@
 using SolviZa.ScenarioFrameworkCore;
 using SolviZa.EegCore;
 
-using CAssessmentDataType = SolviZa.LemonCore.AssessmentScenario.CAssessmentData;
-using CAssessmentFilterDataType = SolviZa.LemonCore.AssessmentScenario.CAssessmentData;
-using CAssessmentProtocolDataType = SolviZa.LemonCore.AssessmentScenario.CAssessmentProtocolData;
-using CPlayerSessionDataType = SolviZa.LemonCore.GameScenario.CPlayerSessionData;
-using CSingleSessionDataType = SolviZa.LemonCore.GameScenario.CSingleSessionData;
-using CAttentionDataType = SolviZa.LemonCore.AttentionScenario.CAttentionData;
-using CGameDataType = SolviZa.LemonCore.GameScenario.CGameData;
+using CAssessmentDataType = SolviZa.LemonCore.CAssessmentData;
+using CAssessmentFilterDataType = SolviZa.LemonCore.CFilterAssessmentData;
+using CAssessmentProtocolDataType = SolviZa.LemonCore.CProtocolAssessmentData;
+using CPlayerSessionDataType = SolviZa.LemonCore.CPlayerSessionData;
+using CSingleSessionDataType = SolviZa.LemonCore.CSingleSessionData;
+using CAttentionDataType = SolviZa.LemonCore.CAttentionData;
+using CGameDataType = SolviZa.LemonCore.CGameData;
 
 
 namespace SolviZa.LemonCore

@@ -1,5 +1,4 @@
 using SolviZa.ScenarioFrameworkCore;
-using SolviZa.LemonCore.Compatibility;
 using SolviZa.EegCore;
 
 

@@ -104,7 +104,7 @@ namespace SolviZa.ScenarioFrameworkCore
             RenderTarget = new RenderTarget2D(GraphicsDevice, (int)TextSize.X, (int)TextSize.Y);
 
             GraphicsDevice.SetRenderTarget(RenderTarget);
-            GraphicsDevice.Clear(Color.TransparentBlack);
+            GraphicsDevice.Clear(Color.Transparent);
 
             LocalSpriteBatch.Begin();
             LocalSpriteBatch.DrawString(Font, ShownText, Vector2.Zero, DrawColor);

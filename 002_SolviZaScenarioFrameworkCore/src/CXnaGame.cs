@@ -69,9 +69,9 @@ namespace SolviZa.ScenarioFrameworkCore
 		protected override void Update(GameTime gameTime)
 		{
 			// While an error is pending, only the base update runs, so the dialog can be answered;
-			// once it leaves Waiting the stored exception is rethrown.
+			// once it leaves Open the stored exception is rethrown.
 			if (UnhandledException != null) {
-				if (ErrorDialog.State != TDialogState.Waiting) {
+				if (ErrorDialog.State != TDialogState.Open) {
 					throw UnhandledException;
 				}
 				base.Update (gameTime);

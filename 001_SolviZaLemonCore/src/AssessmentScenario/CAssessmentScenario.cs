@@ -106,7 +106,7 @@ namespace SolviZa.LemonCore.AssessmentScenario
                 this.ErrorText = this.CreateText("Error Test", Constants.ErrorTextCenter);
                 this.ErrorText.Tint = Microsoft.Xna.Framework.Color.Red;
                 this.WarningText = new SolviZa.ScenarioFrameworkCore.CImageTextDrawable(this, (int)TZLayer.Text, Constants.WarningTextCenter, Fonts.Small, "Warning!  Some errors have occurred, which may invalidate your assessment.");
-                this.WarningText.Alignment = SolviZa.ScenarioFrameworkCore.TImageAlignment.MiddleCenter;
+                this.WarningText.Alignment = SolviZa.ScenarioFrameworkCore.TImageAlignment.Center;
             }
             this.Background = new SolviZa.ScenarioFrameworkCore.CTextureDrawable(this, (int)TZLayer.Background, Vector2.Zero, Textures.Background);
             {
@@ -116,12 +116,12 @@ namespace SolviZa.LemonCore.AssessmentScenario
                 this.Background.Tint = Constants.BackgroundColors[random.Next(Constants.BackgroundColors.Length)];
             }
             this.Star = new SolviZa.ScenarioFrameworkCore.CTextureDrawable(this, (int)TZLayer.Text, Constants.StarCenter, Textures.Star);
-            this.Star.Alignment = SolviZa.ScenarioFrameworkCore.TImageAlignment.MiddleCenter;
+            this.Star.Alignment = SolviZa.ScenarioFrameworkCore.TImageAlignment.Center;
             {
                 for(int index = 0; index < Constants.WarningIconCenters.Length; ++index)
                 {
                     SolviZa.ScenarioFrameworkCore.CTextureDrawable drawable = new SolviZa.ScenarioFrameworkCore.CTextureDrawable(this, (int)TZLayer.Text, Constants.WarningIconCenters[index], Textures.Warning);
-                    drawable.Alignment = SolviZa.ScenarioFrameworkCore.TImageAlignment.MiddleCenter;
+                    drawable.Alignment = SolviZa.ScenarioFrameworkCore.TImageAlignment.Center;
                     this.WarningIcons.Add(drawable);
                 }
             }
@@ -158,7 +158,7 @@ namespace SolviZa.LemonCore.AssessmentScenario
         private SolviZa.ScenarioFrameworkCore.CImageTextDrawable CreateText(string text, Vector2 center)
         {
             SolviZa.ScenarioFrameworkCore.CImageTextDrawable result = new SolviZa.ScenarioFrameworkCore.CImageTextDrawable(this, (int)TZLayer.Text, center, Fonts.Medium, text);
-            result.Alignment = SolviZa.ScenarioFrameworkCore.TImageAlignment.MiddleCenter;
+            result.Alignment = SolviZa.ScenarioFrameworkCore.TImageAlignment.Center;
             
             return result;
         }
@@ -312,9 +312,9 @@ namespace SolviZa.LemonCore.AssessmentScenario
                 case TState.SaveDialog:
                     // The dialog is polled each frame; any end state other than Yes counts as
                     // declining and ends the scenario.
-                    if (this.SaveDialog.State != TDialogState.Ongoing)
+                    if (this.SaveDialog.State != TDialogState.Open)
                     {
-                        if (this.SaveDialog.State == TDialogState.AffirmativeClicked)
+                        if (this.SaveDialog.State == TDialogState.Confirmed)
                         {
                             // Save state.
                             this.PlayerSettings.AssessmentData.AddAssessment(this.SaveData);

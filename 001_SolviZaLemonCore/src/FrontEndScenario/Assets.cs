@@ -89,9 +89,9 @@ namespace SolviZa.LemonCore.FrontEndScenario
 		/// Connecting and Handshaking are three-frame animations played back and forth over 1000
 		/// ms.
 		/// </summary>
-		public static readonly CAnimatedTextureInfo Connecting = new CAnimatedTextureInfo (RootDir + "Connecting", 3, TAnimationStyle.Reverse, 1000);
+		public static readonly CAnimatedTextureInfo Connecting = new CAnimatedTextureInfo (RootDir + "Connecting", 3, TAnimationStyle.Bounce, 1000);
 		public static readonly CAssetInfo Failed = new CAssetInfo (RootDir + "Failed");
-		public static readonly CAnimatedTextureInfo Handshaking = new CAnimatedTextureInfo (RootDir + "Handshaking", 3, TAnimationStyle.Reverse, 1000);
+		public static readonly CAnimatedTextureInfo Handshaking = new CAnimatedTextureInfo (RootDir + "Handshaking", 3, TAnimationStyle.Bounce, 1000);
 
 		// the All array.
 		public static readonly CAssetInfo[] All = new CAssetInfo[]

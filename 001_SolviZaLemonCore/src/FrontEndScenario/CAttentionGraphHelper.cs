@@ -20,7 +20,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
 
         public override CGraph GenerateDailyGraph()
         {
-            var circlePosition = Backing.GetRelativePosition(TImageAlignment.IA_TopLeft);
+            var circlePosition = Backing.GetRelativePosition(TImageAlignment.TopLeft);
             var attentionDatas = PlayerSettings.AttentionData;
 
             if (attentionDatas.Count() == 0)
@@ -50,7 +50,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
 
         public override CGraph GenerateLifetimeGraph()
         {
-            var circlePosition = Backing.GetRelativePosition(TImageAlignment.IA_TopLeft);
+            var circlePosition = Backing.GetRelativePosition(TImageAlignment.TopLeft);
             var attentionDatas = PlayerSettings.AttentionData;
 
             // The loop calls First() before any count check, so an empty list must return here.

@@ -27,10 +27,10 @@ namespace SolviZa.LemonCore.FrontEndScenario
 			ConnectionManager = connectionManager_;
 
 			Backing = new CTextureDrawable(scenarioSystems, zLayer, center, Textures.ConnectionStatusBox);
-			Backing.Alignment = TImageAlignment.CenterCenter;
+			Backing.Alignment = TImageAlignment.Center;
 			// One layer above the backing so the text draws on top of the box.
 			Sprite = new CImageTextDrawable(scenarioSystems, zLayer + 1, center, Fonts.Small, "");
-			Sprite.Alignment = TImageAlignment.CenterCenter;
+			Sprite.Alignment = TImageAlignment.Center;
 		}
 
 		/// <summary>

@@ -174,9 +174,9 @@ namespace SolviZa.LemonCore.FrontEndScenario
             if (ExitPopup != null)
             {
                 ExitPopup.Update(gameTime);
-                if (ExitPopup.State != TDialogState.Active)
+                if (ExitPopup.State != TDialogState.Open)
                 {
-                    if (ExitPopup.State == TDialogState.Completed)
+                    if (ExitPopup.State == TDialogState.Confirmed)
                     {
                         // Settings are saved and the scenario ended only when someone listens on
                         // EndScenario; otherwise a confirmed exit just closes the popup.

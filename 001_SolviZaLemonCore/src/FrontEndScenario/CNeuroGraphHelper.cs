@@ -20,7 +20,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
         public override CGraph GenerateDailyGraph()
         {
             // Generate todays graph in relative coordinates
-            Vector2 graphPosition = Backing.GetRelativePosition( TImageAlignment.Top );
+            Vector2 graphPosition = Backing.GetRelativePosition( TImageAlignment.TopLeft );
             // Without an assessment there is no baseline to score against, so an empty graph is
             // shown.
             if ( !PlayerSettings.AssessmentData.CheckAnyAssessments( TEegProtocolId.CalmAwareness ) )
@@ -82,7 +82,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
         public override CGraph GenerateLifetimeGraph()
         {
             // Generate the graph in relative coordinates
-            Vector2 graphPosition = Backing.GetRelativePosition( TImageAlignment.Top );
+            Vector2 graphPosition = Backing.GetRelativePosition( TImageAlignment.TopLeft );
             if ( !PlayerSettings.AssessmentData.CheckAnyAssessments( TEegProtocolId.CalmAwareness ) )
             {
                 return CreateEmptyGraph( graphPosition, false );

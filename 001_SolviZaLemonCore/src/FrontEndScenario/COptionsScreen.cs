@@ -42,7 +42,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
             ResetButton.Clicked += ResetButton_Clicked;
             MusicSlider = new CMuteSlider(ScenarioSystems, TouchManager, OptionsConstants.MusicTopCenter, zBase, Textures.MusicMuteButton, OptionsConstants.MusicButtonOffset);
             SoundEffectSlider = new CMuteSlider(ScenarioSystems, TouchManager, OptionsConstants.SoundTopCenter, zBase, Textures.SoundMuteButton, OptionsConstants.SoundButtonOffset);
-            GuestTitle = new CImageTextDrawable(ScenarioSystems, zBase, Constants.GuestTitleCenter, Fonts.Medium, "Guest") { Alignment = TImageAlignment.Middle_Center, Tint = Color.Black };
+            GuestTitle = new CImageTextDrawable(ScenarioSystems, zBase, Constants.GuestTitleCenter, Fonts.Medium, "Guest") { Alignment = TImageAlignment.Center, Tint = Color.Black };
 
             RefreshFromSettings();
             RigEvents(true);
@@ -108,7 +108,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
             DifficultyButtons.Update(gameTime);
 
             //Check if waiting for dialog to complete
-            if(Dialog != null && Dialog.State == TDialogState.WaitForResponse)
+            if(Dialog != null && Dialog.State == TDialogState.Confirmed)
             {
                 //Eliminate the dialog
                 SafeDispose.Dispose(ref Dialog);

@@ -23,7 +23,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
 			Bounds = new Rectangle((int)topLeft.X, (int)topLeft.Y, width, height);
 			var arrowPos = topLeft + new Vector2(width, height / 2f);
 			Arrow = new CTextureDrawable(scenarioSystems, zLayer + 2, arrowPos, Textures.Arrow);
-			Arrow.Alignment = TImageAlignment.Right;
+			Arrow.Alignment = TImageAlignment.MiddleRight;
 			RigEvents(true);
 		}
 

@@ -36,7 +36,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
         {
             Bar = new CTextureDrawable( scenarioSystems, zBase, topCenter, Textures.SliderBar );
             Bar.Alignment = TImageAlignment.TopCenter;
-            Vector2 ballCenter = Bar.GetRelativePosition( TImageAlignment.MiddleCenter );
+            Vector2 ballCenter = Bar.GetRelativePosition( TImageAlignment.Center );
             Vector2 barTopLeft = Bar.GetRelativePosition( TImageAlignment.TopLeft );
             // The drag bounds start at the bar's top-left and are 100 wide and as tall as the bar,
             // so Percent spans exactly the bar.

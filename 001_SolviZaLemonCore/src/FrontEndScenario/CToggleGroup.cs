@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using SolviZa.ScenarioFrameworkCore;
-using SolviZa.ScenarioFrameworkCore.PlatformAgnostic;
 
 namespace SolviZa.LemonCore.FrontEndScenario
 {

@@ -27,11 +27,11 @@ namespace SolviZa.LemonCore.FrontEndScenario {
       }
       public CTwoLineTextImageButton(IScenarioSystems scenarioSystems, CTouchManager touchManager, int zBase, Vector2 center, CMultiframeTextureInfo imageInfo, string line1, string line2, CAssetInfo fontInfo, Color textColor) : base(scenarioSystems, touchManager, zBase, center, imageInfo) {
          LineOne = new CImageTextDrawable(scenarioSystems, zBase + 1, center, fontInfo, line1) {
-            Alignment = TImageAlignment.Right,
+            Alignment = TImageAlignment.MiddleRight,
             Tint = textColor
          };
          LineTwo = new CImageTextDrawable(scenarioSystems, zBase + 1, center, fontInfo, line2) {
-            Alignment = TImageAlignment.Left,
+            Alignment = TImageAlignment.MiddleLeft,
             Tint = textColor
          };
       }

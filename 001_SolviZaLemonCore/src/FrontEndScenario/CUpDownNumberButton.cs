@@ -39,9 +39,9 @@ namespace SolviZa.LemonCore.FrontEndScenario
       Box.Alignment = TImageAlignment.MiddleLeft;
 
       // Create the text
-      Vector2 textPosition = Box.GetRelativePosition(TImageAlignment.MiddleMid);
+      Vector2 textPosition = Box.GetRelativePosition(TImageAlignment.Center);
       Text = new CImageTextDrawable(scenarioSystems, zBase + 1, textPosition, Fonts.Large, "0");
-      Text.Alignment = TImageAlignment.MiddleMid;
+      Text.Alignment = TImageAlignment.Center;
       Text.Tint = Color.Black;
 
       // Position of up/down button

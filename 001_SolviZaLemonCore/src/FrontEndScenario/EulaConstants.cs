@@ -1,8 +1,5 @@
-using SolviZa.LemonCore.Messages;
 using SolviZa.LemonCore.FrontEndScenario;
 using SolviZa.ScenarioFrameworkCore;
-using SolviZa.ScenarioFrameworkCore.Messages;
-using SolviZa.ScenarioFrameworkCore.Scenarios;
 using Microsoft.Xna.Framework;
 
 namespace SolviZa.LemonCore.FrontEndScenario

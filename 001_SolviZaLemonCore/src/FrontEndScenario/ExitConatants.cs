@@ -1,8 +1,5 @@
-using SolviZa.ScenarioFrameworkCore.Messages;
-using SolviZa.ScenarioFrameworkCore.Scenarios;
 using SolviZa.ScenarioFrameworkCore;
 using Microsoft.Xna.Framework;
-using SolviZa.ScenarioFrameworkCore.Collections;
 
 namespace SolviZa.LemonCore.FrontEndScenario
 {

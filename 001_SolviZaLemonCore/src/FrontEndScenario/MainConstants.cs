@@ -1,14 +1,6 @@
 using SolviZa.LemonCore;
 using SolviZa.LemonCore.FrontEndScenario;
-using SolviZa.LemonCore.Messages;
-using SolviZa.LemonCore.Screens;
-using SolviZa.LemonCore.Shared;
 using SolviZa.ScenarioFrameworkCore;
-using SolviZa.ScenarioFrameworkCore.Audio;
-using SolviZa.ScenarioFrameworkCore.Collections;
-using SolviZa.ScenarioFrameworkCore.Messages;
-using SolviZa.ScenarioFrameworkCore.Scenarios;
-using SolviZa.Shared;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 

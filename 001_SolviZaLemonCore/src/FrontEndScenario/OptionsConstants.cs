@@ -1,10 +1,6 @@
 using SolviZa.LemonCore.FrontEndScenario;
 using SolviZa.ScenarioFrameworkCore;
 using Microsoft.Xna.Framework;
-using SolviZa.ScenarioFrameworkCore.Messages;
-using SolviZa.ScenarioFrameworkCore.Scenarios;
-using SolviZa.LemonCore.Messages;
-using SolviZa.ScenarioFrameworkCore.Collections;
 
 namespace SolviZa.LemonCore.FrontEndScenario
 {

@@ -68,17 +68,17 @@ namespace SolviZa.LemonCore.LoadingScenario
 													 FrontZ,
 													 loadingBarPos,
 													 Textures.LoadingBarOverlay);
-			LoadingBarOverlay.Alignment = TImageAlignment.Alignment_Center;
+			LoadingBarOverlay.Alignment = TImageAlignment.Center;
 			// The bar grows to the overlay's width; its width is fixed here.
 			FinalBarWidth = LoadingBarOverlay.Width;
 
-			Vector2 barPosition = LoadingBarOverlay.GetRelativePosition(TImageAlignment.Alignment_MiddleLeft);
+			Vector2 barPosition = LoadingBarOverlay.GetRelativePosition(TImageAlignment.MiddleLeft);
 			LoadingBar = new CRectangleDrawable(this,
 												BarZ,
 												barPosition,
 												1,
 												(int)LoadingBarOverlay.Height);
-			LoadingBar.Alignment = TImageAlignment.Alignment_MiddleLeft;
+			LoadingBar.Alignment = TImageAlignment.MiddleLeft;
 			LoadingBar.Tint = Color.Blue;
 		}
 

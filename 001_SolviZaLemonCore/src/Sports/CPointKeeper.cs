@@ -32,7 +32,7 @@ namespace SolviZa.LemonCore.Sports
 													 SportsConstants.PointTallyMiddleLeft,
 													 SportsFonts.PointTotal,
 													 "0");
-			PointTotalSprite.Alignment = TImageAlignment.Alignment_MiddleLeft;
+			PointTotalSprite.Alignment = TImageAlignment.MiddleLeft;
 			PointTotalSprite.Tint = Color.Blue;
 		}
 

@@ -36,7 +36,7 @@ namespace SolviZa.LemonCore.Sports
       if (Points > 0)
       {
         StarSprite = new CTextureDrawable(scenarioSystems, zBase, startPos, SportsTextures.PointStar);
-        StarSprite.Alignment = TImageAlignment.MiddleMid;
+        StarSprite.Alignment = TImageAlignment.Center;
         // Sizes are cut to whole pixels, e.g. width 64 at scale 0.5 gives 32.
         StarSprite.Width = (float)(int)(StarSprite.Width * scale);
         StarSprite.Height = (float)(int)(StarSprite.Height * scale);
@@ -46,7 +46,7 @@ namespace SolviZa.LemonCore.Sports
 
       TextSprite = new CImageTextDrawable(scenarioSystems, zBase + 1, // +1 is so that text appears above Star
         startPos, SportsFonts.PointStar, text);
-      TextSprite.Alignment = TImageAlignment.MiddleMid;
+      TextSprite.Alignment = TImageAlignment.Center;
       TextSprite.Scale = (float)scale;
       // Zero or negative points show red text with no star.
       TextSprite.Tint = Points > 0 ? Color.White : Color.Red;

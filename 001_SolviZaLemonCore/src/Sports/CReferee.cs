@@ -46,10 +46,10 @@ namespace SolviZa.LemonCore.Sports
     public CReferee(IScenarioSystems scenarioSystems, int zLayer, Vector2 position)
     {
       MissAnim = new CAnimatedDrawable(scenarioSystems, zLayer, position, SportsTextures.RefereeMiss, false);
-      MissAnim.Alignment = TImageAlignment.TopMid;
+      MissAnim.Alignment = TImageAlignment.TopCenter;
 
       ScoreAnim = new CAnimatedDrawable(scenarioSystems, zLayer, position, SportsTextures.RefereeScore, false);
-      ScoreAnim.Alignment = TImageAlignment.TopMid;
+      ScoreAnim.Alignment = TImageAlignment.TopCenter;
       ScoreAnim.Visible = false;
     }
 
@@ -104,7 +104,7 @@ namespace SolviZa.LemonCore.Sports
       }
 
       State = TState.Score;
-      ScoreAnim.AnimationStyle = TAnimationStyle.ForwardBackwardOnce;
+      ScoreAnim.AnimationStyle = TAnimationStyle.Bounce;
       ScoreAnim.CurrentFrame = 0;
       ScorePastFirstFrame = false;
       ScoreAnim.Visible = Visible;
@@ -119,7 +119,7 @@ namespace SolviZa.LemonCore.Sports
       }
 
       State = TState.Miss;
-      MissAnim.AnimationStyle = TAnimationStyle.ForwardOnce;
+      MissAnim.AnimationStyle = TAnimationStyle.ToLastFrame;
       MissAnim.CurrentFrame = 0;
       ScorePastFirstFrame = false;
       MissAnim.Visible = Visible;
@@ -135,7 +135,7 @@ namespace SolviZa.LemonCore.Sports
     {
       State = TState.Idle;
       // Idle shows the first frame of the miss animation as a still image.
-      MissAnim.AnimationStyle = TAnimationStyle.Static;
+      MissAnim.AnimationStyle = TAnimationStyle.None;
       MissAnim.CurrentFrame = 0;
       MissAnim.Visible = Visible;
       ScoreAnim.Visible = false;

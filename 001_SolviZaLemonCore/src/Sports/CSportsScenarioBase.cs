@@ -262,7 +262,7 @@ namespace SolviZa.LemonCore.Sports
 			Color color;
 			GetOutroUi(out text, out color);
 			OutroText = new CImageTextDrawable(this, 103, SportsConstants.OutroTextCenter, SportsFonts.OutroText, text);
-			OutroText.Alignment = TImageAlignment.MiddleCenter;
+			OutroText.Alignment = TImageAlignment.Center;
 			OutroText.Tint = color;
 			OutroText.Opacity = 0f;
 
@@ -305,7 +305,7 @@ namespace SolviZa.LemonCore.Sports
 			if (text != "")
 			{
 				RestartText = new CImageTextDrawable(this, 103, SportsConstants.OutroTextCenter, SportsFonts.OutroText, text);
-				RestartText.Alignment = TImageAlignment.MiddleCenter;
+				RestartText.Alignment = TImageAlignment.Center;
 				RestartText.Tint = Color.Blue;
 			}
 

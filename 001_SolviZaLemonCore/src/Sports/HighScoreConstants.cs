@@ -1,9 +1,5 @@
 using SolviZa.LemonCore.FrontEndScenario;
-using SolviZa.LemonCore.Messages;
-using SolviZa.LemonCore.Sports.FootballGameScenario;
 using SolviZa.ScenarioFrameworkCore;
-using SolviZa.ScenarioFrameworkCore.Messages;
-using SolviZa.ScenarioFrameworkCore.Scenarios;
 using Microsoft.Xna.Framework;
 
 namespace SolviZa.LemonCore.Sports

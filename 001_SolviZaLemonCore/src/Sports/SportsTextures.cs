@@ -29,14 +29,14 @@ namespace SolviZa.LemonCore.Sports
         public static readonly CAssetInfo HighScoreBoard = new CAssetInfo(RootFolder + "HighScore");
         public static readonly CAnimatedTextureInfo[] Cheerleaders = new CAnimatedTextureInfo[]
         {
-            new CAnimatedTextureInfo(RootFolder + "Cheerleader1", 4, TAnimationStyle.PingPongStillFirst, 100),
-            new CAnimatedTextureInfo(RootFolder + "Cheerleader2", 4, TAnimationStyle.PingPongStillFirst, 100),
-            new CAnimatedTextureInfo(RootFolder + "Cheerleader3", 4, TAnimationStyle.PingPongStillFirst, 100),
-            new CAnimatedTextureInfo(RootFolder + "Cheerleader4", 4, TAnimationStyle.PingPongStillFirst, 100),
-            new CAnimatedTextureInfo(RootFolder + "Cheerleader5", 4, TAnimationStyle.PingPongStillFirst, 100)
+            new CAnimatedTextureInfo(RootFolder + "Cheerleader1", 4, TAnimationStyle.Bounce, 100),
+            new CAnimatedTextureInfo(RootFolder + "Cheerleader2", 4, TAnimationStyle.Bounce, 100),
+            new CAnimatedTextureInfo(RootFolder + "Cheerleader3", 4, TAnimationStyle.Bounce, 100),
+            new CAnimatedTextureInfo(RootFolder + "Cheerleader4", 4, TAnimationStyle.Bounce, 100),
+            new CAnimatedTextureInfo(RootFolder + "Cheerleader5", 4, TAnimationStyle.Bounce, 100)
         };
-        public static readonly CAnimatedTextureInfo RefereeMiss = new CAnimatedTextureInfo(RootFolder + @"Football\RefereeMiss", 9, TAnimationStyle.Normal, 130);
-        public static readonly CAnimatedTextureInfo RefereeScore = new CAnimatedTextureInfo(RootFolder + @"Football\RefereeScore", 8, TAnimationStyle.Normal, 100);
+        public static readonly CAnimatedTextureInfo RefereeMiss = new CAnimatedTextureInfo(RootFolder + @"Football\RefereeMiss", 9, TAnimationStyle.None, 130);
+        public static readonly CAnimatedTextureInfo RefereeScore = new CAnimatedTextureInfo(RootFolder + @"Football\RefereeScore", 8, TAnimationStyle.None, 100);
 
         /// <summary>
         /// All is declared as IEnumerable but is really a List, so the static constructor can cast

@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Media;
 using Android.Runtime;
 using Android.Views;
-using Android.Widget;
 using SolviZa.LemonCore;
 
 using Microsoft.Xna.Framework;

@@ -29,10 +29,10 @@ namespace SolviZa.LemonCore.Sports.AttentionFootballScenario
 		public static readonly CAssetInfo Shoe = new CAssetInfo(RootFolder + "Shoe");
 		public static readonly CAssetInfo FootballGlow = new CAssetInfo(RootFolder + "BigFootballGlow");
 
-		public static readonly CAnimatedTextureInfo Football = new CAnimatedTextureInfo(RootFolder + "BigFootball", 8, TAnimationStyle.Forward, 60);
+		public static readonly CAnimatedTextureInfo Football = new CAnimatedTextureInfo(RootFolder + "BigFootball", 8, TAnimationStyle.ForwardLoop, 60);
 
 		private const int FanFrameCount = 2;
-		private const TAnimationStyle FanAnimStyle = TAnimationStyle.Loop;
+		private const TAnimationStyle FanAnimStyle = TAnimationStyle.ForwardLoop;
 		private const int FanFrameDelay = 300;
 		public static readonly CAnimatedTextureInfo Fan1 = new CAnimatedTextureInfo(RootFolder + "Fans1", FanFrameCount, FanAnimStyle, FanFrameDelay);
 		public static readonly CAnimatedTextureInfo Fan2 = new CAnimatedTextureInfo(RootFolder + "Fans2", FanFrameCount, FanAnimStyle, FanFrameDelay);

@@ -24,7 +24,7 @@ namespace SolviZa.LemonCore.Sports.AttentionFootballScenario
             Background = new CTextureDrawable(this, 0, Constants.BackgroundPosition, Textures.Background) { Width = DrawManager.Width };
 
             var goalpostPos = new Vector2(512, 252);
-            Goalpost = new CTextureDrawable(this, 3, goalpostPos, Textures.GoalPost) { Alignment = TImageAlignment.Middle_Center };
+            Goalpost = new CTextureDrawable(this, 3, goalpostPos, Textures.GoalPost) { Alignment = TImageAlignment.Center };
 
             var gameData = PlayerSettings.GetGameData(PlayerSettings.SelectedGameType);
             // Difficulty and progress come from the selected game's saved data, and Restart

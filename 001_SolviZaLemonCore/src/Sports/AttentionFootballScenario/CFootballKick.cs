@@ -31,7 +31,7 @@ namespace SolviZa.LemonCore.Sports.AttentionFootballScenario
 
 			Football = new CAnimatedDrawable(scenarioSystems, ForegroundZ, Vector2.Zero, Textures.Football, false);
 			Football.Alignment = TImageAlignment.Center;
-			Football.AnimationStyle = TAnimationStyle.Loop;
+			Football.AnimationStyle = TAnimationStyle.ForwardLoop;
 			Football.Position = StartPosition;
 			State = TState.Flying;
 			StateTime = TimeSpan.Zero;

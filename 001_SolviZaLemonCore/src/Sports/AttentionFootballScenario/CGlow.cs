@@ -53,7 +53,7 @@ namespace SolviZa.LemonCore.Sports.AttentionFootballScenario
 
         public CGlow(IScenarioSystems scenarioSystems, int zLayer)
         {
-            Sprite = new CTextureDrawable(scenarioSystems, zLayer, Constants.BallStartCenter, Textures.FootballGlow) { Alignment = TImageAlignment.Middle_Center };
+            Sprite = new CTextureDrawable(scenarioSystems, zLayer, Constants.BallStartCenter, Textures.FootballGlow) { Alignment = TImageAlignment.Center };
             StartNotGlowing();
         }
 

@@ -33,13 +33,13 @@ namespace SolviZa.LemonCore.Sports.Neuro.FootballScenario
         /// Shared by all four fan animations so the crowd frames swing at one rate.
         /// </summary>
         private const int FanFrameCount = 2;
-        private const TAnimationStyle FanAnimStyle = TAnimationStyle.Pendulum;
+        private const TAnimationStyle FanAnimStyle = TAnimationStyle.Bounce;
         private const int FanFrameDelay = 300;
         public static readonly CAnimatedTextureInfo Fan1 = new CAnimatedTextureInfo(RootFolder + "Fans1", FanFrameCount, FanAnimStyle, FanFrameDelay);
         public static readonly CAnimatedTextureInfo Fan2 = new CAnimatedTextureInfo(RootFolder + "Fans2", FanFrameCount, FanAnimStyle, FanFrameDelay);
         public static readonly CAnimatedTextureInfo Fan3 = new CAnimatedTextureInfo(RootFolder + "Fans3", FanFrameCount, FanAnimStyle, FanFrameDelay);
         public static readonly CAnimatedTextureInfo Fan4 = new CAnimatedTextureInfo(RootFolder + "Fans4", FanFrameCount, FanAnimStyle, FanFrameDelay);
-        public static readonly CAnimatedTextureInfo Football = new CAnimatedTextureInfo(RootFolder + "Football", 8, TAnimationStyle.Forward, 70);
+        public static readonly CAnimatedTextureInfo Football = new CAnimatedTextureInfo(RootFolder + "Football", 8, TAnimationStyle.ForwardLoop, 70);
         public static readonly CAssetInfo Shoe = new CAssetInfo(RootFolder + "Shoe");
 
         public static readonly IEnumerable<CAssetInfo> All;

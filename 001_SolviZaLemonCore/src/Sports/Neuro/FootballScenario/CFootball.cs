@@ -66,7 +66,7 @@ namespace SolviZa.LemonCore.Sports.Neuro.FootballScenario
 				                           pos,
 				                           Textures.Football,
 				                           false);
-			Sprite.Alignment = TImageAlignment.Alignment_Center;
+			Sprite.Alignment = TImageAlignment.Center;
 
 			// Left foot:
 			pos = LeftEdge + FootballConstants.LeftFootOffset;
@@ -136,7 +136,7 @@ namespace SolviZa.LemonCore.Sports.Neuro.FootballScenario
 		{
 			State = TState.Idle;
 			Sprite.Position = LeftEdge + FootballConstants.BallIdleOffset;
-			Sprite.AnimationStyle = TAnimationStyle.Style_Loop;
+			Sprite.AnimationStyle = TAnimationStyle.ForwardLoop;
 			Sprite.CurrentFrame = 0;
 			Sprite.ResetScale();
 			Sprite.ZLayer = ZForeground;
@@ -206,7 +206,7 @@ namespace SolviZa.LemonCore.Sports.Neuro.FootballScenario
 		{
 			State = KickQueue.Dequeue();
 			Sprite.Position = LeftEdge + FootballConstants.BallKickOffset;
-			Sprite.AnimationStyle = TAnimationStyle.Style_PlayOnce;
+			Sprite.AnimationStyle = TAnimationStyle.ToLastFrame;
 			AnimTime = TimeSpan.Zero;
 			AnimUp = true;
 			UpAnimDestination = LeftEdge + FootballConstants.BallUpLeftOffset;
