@@ -68,7 +68,7 @@ namespace SolviZa.LemonCore.Sports
 
 			HighScoreScreen = new CHighScoreScreen(this, SoundSystem, 306, RemainingGameCount);
 
-			DifficultyText = new CImageTextDrawable(this, 103, SportsConstants.DifficultyMiddleLeft, SportsFonts.Difficulty);
+			DifficultyText = new CImageTextDrawable(this, 103, SportsConstants.DifficultyMiddleLeft, SportsFonts.Difficulty, "");
 			DifficultyText.Alignment = TImageAlignment.MiddleLeft;
 			DifficultyText.Tint = Color.Black;
 

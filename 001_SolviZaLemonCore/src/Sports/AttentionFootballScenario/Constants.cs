@@ -24,8 +24,8 @@ namespace SolviZa.LemonCore.Sports.AttentionFootballScenario
         //Mechanics
         public const float IdleRiseSpeed = 0.1f;
         public const int BallLeft = 134, BallRight = 980;
-        static readonly Vector2 BallLeftCorner = new Vector2(BallLeft, BallBottom);
-        static readonly Vector2 BallRightCorner = new Vector2(BallRight, BallBottom);
+        public static readonly Vector2 BallLeftCorner = new Vector2(BallLeft, BallBottom);
+        public static readonly Vector2 BallRightCorner = new Vector2(BallRight, BallBottom);
         /// <summary>
         /// Equals BallRight - BallLeft (980 - 134), the horizontal span of the ball's track.
         /// </summary>
