@@ -80,9 +80,8 @@ namespace SolviZa.ScenarioFrameworkCore
 
             GraphicsDevice.Clear(Color.CornflowerBlue);
 
-            // Uses BackToFront sorting with the camera scale, so sprite depth decides the final
-            // overlap.
-            SpriteBatch.Begin(SpriteSortMode.BackToFront, 
+            // Draws in the list's ZLayer order with the camera scale, so higher layers end on top.
+            SpriteBatch.Begin(SpriteSortMode.Deferred, 
                               null,
                               null,
                               null,

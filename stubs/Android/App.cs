@@ -24,6 +24,11 @@ namespace Android.App
 
 	public class Activity : Context
 	{
+		/// <summary>
+		/// The host's hook: called once an activity has set its content view.
+		/// </summary>
+		public static Action<Activity> ContentChanged;
+
 		public View ContentView { get; private set; }
 
 		protected virtual void OnCreate(Bundle savedInstanceState) { }
@@ -38,6 +43,8 @@ namespace Android.App
 		public void SetContentView(View view)
 		{
 			ContentView = view;
+			if (ContentChanged != null)
+				ContentChanged(this);
 		}
 
 		/// <summary>
