@@ -159,22 +159,27 @@ namespace SolviZa.EegCore
 
 		/// <summary>
 		/// Takes what the reading thread received: an open socket moves Initializing to Connecting,
-		/// the first sample moves Configuring_Device to Connected, and a lost socket goes back to
-		/// Initializing.
+		/// the first sample after that moves Configuring_Device to Connected, and a lost socket goes
+		/// back to Initializing.
 		/// </summary>
 		public void ProcessEvents()
 		{
-			List<byte[]> received;
-			bool opened, lost;
+			List<byte[]> received = new List<byte[]>();
+			bool opening, lost;
 			lock (Lock)
 			{
-				received = Received;
-				Received = new List<byte[]>();
-				opened = SocketOpened;
 				lost = SocketLost;
+				opening = SocketOpened && !lost && State == TEegReaderState.Initializing;
+				// The call that sees the socket open only starts the handshake; the stream is read
+				// from the next call on.
+				if (!opening)
+				{
+					received = Received;
+					Received = new List<byte[]>();
+				}
 			}
 
-			if (opened && !lost && State == TEegReaderState.Initializing)
+			if (opening)
 				SetState(TEegReaderState.Connecting);
 			foreach (byte[] bytes in received)
 				Parser.Parse(bytes);

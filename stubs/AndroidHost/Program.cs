@@ -45,6 +45,8 @@ static unsafe class Program
 		if (Environment.GetEnvironmentVariable("ALSOFT_DRIVERS") == null && !Directory.Exists("/dev/snd"))
 			setenv("ALSOFT_DRIVERS", "null", 1);
 
+		// Android gives every app its own files folder, where the app's Personal folder points.
+		Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
 		Directory.SetCurrentDirectory("/");
 		Type launcher = Assembly.Load("SolviZa.LemonCore").GetTypes()
 			.First(t => t.GetCustomAttribute<ActivityAttribute>() != null && t.GetCustomAttribute<ActivityAttribute>().MainLauncher);

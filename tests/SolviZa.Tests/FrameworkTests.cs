@@ -1,7 +1,10 @@
 using System;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using SolviZa.LemonCore;
 using SolviZa.ScenarioFrameworkAndroid;
 using SolviZa.ScenarioFrameworkCore;
 using Xunit;
@@ -55,6 +58,72 @@ namespace SolviZa.Tests
 			dialog = new CAndroidPlatform().ShowSimpleDialog("Title", "Message", style);
 			AlertDialog.Latest.Click(DialogButtonType.Positive);
 			Assert.Equal(TDialogState.Confirmed, dialog.State);
+		}
+
+		[Fact]
+		public void AssetManagerLoadsOneAssetPerCallSkippingNullAndRepeatedIds()
+		{
+			using (CGameHarness harness = new CGameHarness().Start())
+			{
+				CAssetInfo texture = LemonCore.LoadingScenario.Textures.Background;
+				CAssetInfo wav = LemonCore.Sports.SportsWavs.HighScoreCheer;
+				CAssetInfo mp3 = LemonCore.Sports.SportsMp3s.EndGame;
+				CAssetInfo font = LemonCore.FrontEndScenario.Fonts.Large;
+				CAssetManager assets = new CAssetManager(harness.Game, "Content", "", new[] { texture, null, texture },
+					"", new[] { wav }, "", new[] { mp3 }, "", new[] { font });
+				Assert.Equal(6, assets.AssetCount);
+
+				Func<bool>[] loaded = {
+					() => Loaded(() => assets.Textures[texture]), () => Loaded(() => assets.Wavs[wav]),
+					() => Loaded(() => assets.Mp3s[mp3]), () => Loaded(() => assets.Fonts[font]) };
+				for (int call = 1; call <= 4; call++)
+				{
+					Assert.True(assets.LoadNext());
+					Assert.Equal(Enumerable.Range(0, 4).Select(i => i < call), loaded.Select(l => l()));
+				}
+				Assert.False(assets.LoadNext());
+				Assert.False(assets.LoadNext());
+				Assert.Equal("Content/Mp3s/EndGame.mp3", assets.Mp3s[mp3]);
+				assets.Dispose();
+			}
+		}
+
+		static bool Loaded(Func<object> read)
+		{
+			try
+			{
+				return read() != null;
+			}
+			catch (Exception ex) when (ex.Message.StartsWith("Asset not yet loaded!"))
+			{
+				return false;
+			}
+		}
+
+		[Theory]
+		[InlineData(TAnimationStyle.ForwardLoop, new[] { 2, 0, 1, 2 })]
+		[InlineData(TAnimationStyle.BackwardLoop, new[] { 0, 2, 1, 0 })]
+		[InlineData(TAnimationStyle.ToLastFrame, new[] { 2, 2, 2, 2 })]
+		[InlineData(TAnimationStyle.ToFirstFrame, new[] { 0, 0, 0, 0 })]
+		[InlineData(TAnimationStyle.Bounce, new[] { 0, 1, 2, 1 })]
+		[InlineData(TAnimationStyle.None, new[] { 1, 1, 1, 1 })]
+		public void AnimatedDrawableStepsThroughItsFramesByStyle(TAnimationStyle style, int[] frames)
+		{
+			using (CGameHarness harness = new CGameHarness().Start())
+			using (SpriteBatch spriteBatch = new SpriteBatch(harness.Game.GraphicsDevice))
+			{
+				CAnimatedDrawable drawable = new CAnimatedDrawable(harness.ActiveScenario, 0, Vector2.Zero, LemonCore.FrontEndScenario.Textures.Connecting);
+				Assert.Equal(3, drawable.FrameCount);
+				drawable.AnimationStyle = style;
+				drawable.CurrentFrame = 1;
+				GameTime frameTime = new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(drawable.FrameMs));
+
+				spriteBatch.Begin();
+				int[] shown = frames.Select(f => { drawable.Draw(spriteBatch, frameTime); return drawable.CurrentFrame; }).ToArray();
+				spriteBatch.End();
+				Assert.Equal(frames, shown);
+				drawable.Dispose();
+			}
 		}
 	}
 }
