@@ -30,10 +30,17 @@ namespace SolviZa.Tests
 		}
 
 		/// <summary>
-		/// Starts the game and runs it until the loading scenario hands over to the front end.
+		/// Starts the game and runs it until the loading scenario hands over to the front end; a
+		/// player who agreed to the EULA before sees the main screen there.
 		/// </summary>
-		public CGameHarness Start()
+		public CGameHarness Start(bool agreedToEula = true)
 		{
+			if (agreedToEula)
+			{
+				CPlayerSettings settings = new CPlayerSettings();
+				settings.AgreedToEula = true;
+				settings.Save();
+			}
 			Platform = new CLemonAndroidPlatform();
 			Game = new CMainGame(Platform);
 			Platform.SetGameWindow(Game.Window);

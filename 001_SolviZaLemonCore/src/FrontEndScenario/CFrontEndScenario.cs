@@ -43,8 +43,9 @@ namespace SolviZa.LemonCore.FrontEndScenario
             // Main
             CScreenBase screen = new CFreeMainScreen(this, (int) TZLayer.ScreenBase);
             Screens.Add(TScreenType.Main, screen);
-            // Main must be active before SetVisible below, which shows only the active screen.
-            ActiveScreen = TScreenType.Main;
+            // The EULA comes first until the player agrees; the active screen must be set before
+            // SetVisible below, which shows only the active screen.
+            ActiveScreen = ((ILemonAppSystems)appSystems_).PlayerSettings.AgreedToEula ? TScreenType.Main : TScreenType.Eula;
 
             // Ad
             screen = new CAdScreen(this, (int) TZLayer.ScreenBase);
