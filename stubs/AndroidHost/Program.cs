@@ -25,6 +25,7 @@ static unsafe class Program
 	[DllImport(Sdl)] static extern IntPtr SDL_JoystickOpen(int deviceIndex);
 	[DllImport(Sdl)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
 	[DllImport(Sdl)] static extern int SDL_ShowMessageBox(ref MessageBoxData data, out int buttonId);
+	[DllImport(Sdl)] static extern uint SDL_GetMouseState(out int x, out int y);
 
 	[StructLayout(LayoutKind.Sequential)]
 	struct MessageBoxButton { public uint Flags; public int ButtonId; public IntPtr Text; }
@@ -134,7 +135,11 @@ static unsafe class Program
 				BackDown = true;
 			}
 
-			MouseState mouse = Mouse.GetState();
+			// SDL's window state follows each motion event; Mouse.GetState's global pointer stays
+			// stale on X while the button is held, so a drag would never move.
+			int x, y;
+			uint buttons = SDL_GetMouseState(out x, out y);
+			MouseState mouse = new MouseState(x, y, 0, (buttons & 1) != 0 ? ButtonState.Pressed : ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released);
 			bool down = mouse.LeftButton == ButtonState.Pressed;
 			bool wasDown = LastMouse.LeftButton == ButtonState.Pressed;
 			if (down && !wasDown)
@@ -178,7 +183,7 @@ static unsafe class Program
 			for (int i = 0; i < buttons.Count; i++)
 			{
 				texts.Add(Marshal.StringToCoTaskMemUTF8(buttons[i].Item2));
-				sdlButtons[i].ButtonId = (int)buttons[i].Item1;
+				sdlButtons[i].ButtonId = i;
 				sdlButtons[i].Text = texts[i];
 			}
 			MessageBoxData data = new MessageBoxData();
@@ -194,11 +199,12 @@ static unsafe class Program
 			texts.ForEach(Marshal.FreeCoTaskMem);
 			if (failed != 0)
 				return;
-			// Closing the box without a button is Back: only a cancelable dialog goes away.
+			// Closing the box without a button (-1, Android's Positive too: so the ids are the
+			// buttons' indices) is Back: only a cancelable dialog goes away.
 			if (buttonId == -1)
 				dialog.Cancel();
 			else
-				dialog.Click((DialogButtonType)buttonId);
+				dialog.Click(buttons[buttonId].Item1);
 		}
 	}
 }
