@@ -99,7 +99,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
                 Backing.Width,
                 Backing.Height,
                 percents,
-                true);
+                false);
         }
 
         private IEnumerable<double> ConvertTimesToPercents(IEnumerable<float> times)

@@ -266,8 +266,10 @@ namespace SolviZa.LemonCore.FrontEndScenario
 
         private void GuestButton_Clicked( CButtonBase sender)
         {
-            // Guest is written straight to the settings rather than through SaveSettings, then the
-            // screen is reloaded to show it.
+            // The controls are saved to the settings being left first; Guest is written straight
+            // to the settings rather than through SaveSettings, then the screen is reloaded to
+            // show it.
+            SaveSettings();
             PlayerSettings.Guest = GuestButton.Selected;
             RefreshFromSettings();
         }

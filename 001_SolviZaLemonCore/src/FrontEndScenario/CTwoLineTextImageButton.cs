@@ -2,8 +2,8 @@ using SolviZa.ScenarioFrameworkCore;
 using Microsoft.Xna.Framework;
 namespace SolviZa.LemonCore.FrontEndScenario {
    /// <summary>
-   /// Button with one centred label, or two labels meeting at the centre point: the first
-   /// right-aligned, the second left-aligned.
+   /// Button with one centred label, or two labels meeting at the centre point: the first above
+   /// it, the second below.
    /// </summary>
    internal class CTwoLineTextImageButton : CImageButton {
       private CImageTextDrawable LineOne;
@@ -27,11 +27,11 @@ namespace SolviZa.LemonCore.FrontEndScenario {
       }
       public CTwoLineTextImageButton(IScenarioSystems scenarioSystems, CTouchManager touchManager, int zBase, Vector2 center, CMultiframeTextureInfo imageInfo, string line1, string line2, CAssetInfo fontInfo, Color textColor) : base(scenarioSystems, touchManager, zBase, center, imageInfo) {
          LineOne = new CImageTextDrawable(scenarioSystems, zBase + 1, center, fontInfo, line1) {
-            Alignment = TImageAlignment.MiddleRight,
+            Alignment = TImageAlignment.BottomCenter,
             Tint = textColor
          };
          LineTwo = new CImageTextDrawable(scenarioSystems, zBase + 1, center, fontInfo, line2) {
-            Alignment = TImageAlignment.MiddleLeft,
+            Alignment = TImageAlignment.TopCenter,
             Tint = textColor
          };
       }

@@ -78,7 +78,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
 			Vector2 topLeft, int zLayer, CMultiframeTextureInfo textureInfo)
 		{
 			// Top and bottom halves split the sprite height with integer division, so for an odd
-			// height (e.g. 61) each half is 30 and the middle pixel row belongs to neither.
+			// height (e.g. 61) each half is 30 and the bottom pixel row belongs to neither.
 			Sprite = new CMultiframeDrawable(scenarioSystems, zLayer, topLeft, textureInfo);
 
 			int yDivider = (int)(Sprite.Height / 2);
@@ -89,7 +89,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
 			Top.MovedOut += Top_MovedOut;
 			Top.Clicked += Top_Clicked;
 
-			Vector2 bottom = Sprite.GetRelativePosition(TImageAlignment.BottomLeft);
+			Vector2 bottom = Sprite.GetRelativePosition(TImageAlignment.MiddleLeft);
 			Rectangle bottomBorders = new Rectangle((int)bottom.X, (int)bottom.Y, (int)Sprite.Width, yDivider);
 			Bottom = new CTouchEventArea(touchManager, bottomBorders);
 			Bottom.Pressed += Bottom_Pressed;
