@@ -19,6 +19,7 @@ static unsafe class Program
 	const string Sdl = "libSDL2-2.0.so.0";
 	const int JoystickTypeGameController = 1;
 	const int ControllerButtonBack = 4;
+	const uint ReturnKeyDefault = 1;
 
 	[DllImport("libc")] static extern int setenv(string name, string value, int overwrite);
 	[DllImport(Sdl)] static extern int SDL_JoystickAttachVirtual(int type, int naxes, int nbuttons, int nhats);
@@ -184,6 +185,7 @@ static unsafe class Program
 			{
 				texts.Add(Marshal.StringToCoTaskMemUTF8(buttons[i].Item2));
 				sdlButtons[i].ButtonId = i;
+				sdlButtons[i].Flags = buttons[i].Item1 == DialogButtonType.Positive ? ReturnKeyDefault : 0;
 				sdlButtons[i].Text = texts[i];
 			}
 			MessageBoxData data = new MessageBoxData();

@@ -169,7 +169,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
             base.Update(gameTime);
 
             // While the popup exists, touch input to the menu stays paused; once the popup leaves
-            // the Active state it is disposed and input resumes, whether it was confirmed or
+            // the Open state it is disposed and input resumes, whether it was confirmed or
             // cancelled.
             if (ExitPopup != null)
             {

@@ -107,7 +107,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
 
             DifficultyButtons.Update(gameTime);
 
-            //Check if waiting for dialog to complete
+            //Check if the player confirmed the reset dialog
             if(Dialog != null && Dialog.State == TDialogState.Confirmed)
             {
                 //Eliminate the dialog
