@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using Android.App;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using SolviZa.LemonAndroid;
 using SolviZa.LemonCore;
 using SolviZa.ScenarioFrameworkCore;
@@ -41,6 +42,10 @@ namespace SolviZa.Tests
 				settings.AgreedToEula = true;
 				settings.Save();
 			}
+			// MonoGame's Game.Dispose shuts OpenAL down but leaves the sound system marked as
+			// started, so a later game in this process would play no sound.
+			FieldInfo soundState = typeof(SoundEffect).GetField("_systemState", BindingFlags.Static | BindingFlags.NonPublic);
+			soundState.SetValue(null, Enum.ToObject(soundState.FieldType, 0));
 			Platform = new CLemonAndroidPlatform();
 			Game = new CMainGame(Platform);
 			Platform.SetGameWindow(Game.Window);
@@ -69,6 +74,32 @@ namespace SolviZa.Tests
 					throw new TimeoutException("Not reached in " + maxFrames + " frames");
 				Frames(1);
 			}
+		}
+
+		/// <summary>
+		/// One of the front end's screens, while the front end is the active scenario.
+		/// </summary>
+		public LemonCore.FrontEndScenario.CScreenBase Screen(LemonCore.FrontEndScenario.TScreenType screen)
+		{
+			return Get<System.Collections.Generic.Dictionary<LemonCore.FrontEndScenario.TScreenType, LemonCore.FrontEndScenario.CScreenBase>>(ActiveScenario, "Screens")[screen];
+		}
+
+		/// <summary>
+		/// A Back press, as CXnaGame hands it to the game in its update.
+		/// </summary>
+		public void Back()
+		{
+			typeof(CMainGame).GetMethod("HandleBackButton", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Game, null);
+		}
+
+		/// <summary>
+		/// Requests a scenario from the active one as CMainGame takes scenario requests.
+		/// </summary>
+		public CLemonScenarioBase Request(TScenarioType scenarioType)
+		{
+			typeof(CMainGame).GetMethod("Scenario_RequestNewScenario", BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(Game, new object[] { ActiveScenario, false, scenarioType });
+			return ActiveScenario;
 		}
 
 		/// <summary>

@@ -51,7 +51,7 @@ namespace SolviZa.Tests
 				seeded.GetGameData(TGameType.Attention).HighScore = 1234;
 				seeded.Save();
 				first.Start();
-				CScreenBase main = Screen(first, TScreenType.Main);
+				CScreenBase main = first.Screen(TScreenType.Main);
 				Assert.Equal(1234.ToString("N0"), CGameHarness.Get<CImageTextDrawable>(main, "HighScore").Text);
 
 				Tap(first, MainConstants.MusicCenter);
@@ -75,7 +75,7 @@ namespace SolviZa.Tests
 				Assert.False(settings.Guest);
 				Assert.Equal(TGameType.Attention, settings.SelectedGameType);
 				Assert.Equal(1, settings.GameCount);
-				Assert.True(CGameHarness.Get<CToggleButton>(Screen(first, TScreenType.Main), "SoundMuteButton").Selected);
+				Assert.True(CGameHarness.Get<CToggleButton>(first.Screen(TScreenType.Main), "SoundMuteButton").Selected);
 			}
 		}
 
@@ -117,7 +117,7 @@ namespace SolviZa.Tests
 				harness.Start();
 				CPlayerSettings settings = harness.Game.PlayerSettings;
 				Tap(harness, MainConstants.SetupCenter);
-				CScreenBase options = Screen(harness, TScreenType.Options);
+				CScreenBase options = harness.Screen(TScreenType.Options);
 
 				// The difficulty arrows: the upper half of the image raises, the lower half lowers.
 				CTextureDrawable arrows = CGameHarness.Get<CTextureDrawable>(CGameHarness.Get<CUpDownButton>(
@@ -168,7 +168,7 @@ namespace SolviZa.Tests
 			using (CGameHarness harness = new CGameHarness().Start())
 			{
 				Tap(harness, MainConstants.InfoCenter);
-				CScreenBase info = Screen(harness, TScreenType.Info);
+				CScreenBase info = harness.Screen(TScreenType.Info);
 				XNamespace android = "http://schemas.android.com/apk/res/android";
 				string version = (string)XDocument.Load(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml")).Root.Attribute(android + "versionName");
 				Assert.Equal("Version: " + version, CGameHarness.Get<CImageTextDrawable>(info, "Version").Text);
@@ -205,7 +205,7 @@ namespace SolviZa.Tests
 				seeded.Save();
 				harness.Start();
 				Tap(harness, MainConstants.GraphCenter);
-				CScreenBase graph = Screen(harness, TScreenType.Graph);
+				CScreenBase graph = harness.Screen(TScreenType.Graph);
 				Assert.Equal("Total Games: 4", CGameHarness.Get<CImageTextDrawable>(graph, "TotalGames").Text);
 				Assert.Equal(2, Dots(CGameHarness.Get<CGraph>(graph, "DailyGraph")));
 				Tap(harness, GraphConstants.LifetimeButtonCenter);
@@ -224,7 +224,7 @@ namespace SolviZa.Tests
 		{
 			using (CGameHarness harness = new CGameHarness().Start())
 			{
-				CScreenBase main = Screen(harness, TScreenType.Main);
+				CScreenBase main = harness.Screen(TScreenType.Main);
 				Tap(harness, MainConstants.ExitCenter);
 				Assert.NotNull(CGameHarness.Get<CExitPopup>(main, "ExitPopup"));
 				TapPopup(harness, ExitConatants.CancelCenter);
@@ -249,11 +249,6 @@ namespace SolviZa.Tests
 			}
 		}
 
-		static CScreenBase Screen(CGameHarness harness, TScreenType type)
-		{
-			return CGameHarness.Get<Dictionary<TScreenType, CScreenBase>>(harness.ActiveScenario, "Screens")[type];
-		}
-
 		static TScreenType ActiveScreen(CGameHarness harness)
 		{
 			return CGameHarness.Get<TScreenType>(harness.ActiveScenario, "ActiveScreen");
@@ -264,13 +259,13 @@ namespace SolviZa.Tests
 		/// </summary>
 		static void Tap(CGameHarness harness, Vector2 position)
 		{
-			CGameHarness.Tap(CGameHarness.Get<CTouchManager>(Screen(harness, ActiveScreen(harness)), "TouchManager"), position);
+			CGameHarness.Tap(CGameHarness.Get<CTouchManager>(harness.Screen(ActiveScreen(harness)), "TouchManager"), position);
 			harness.Frames(1);
 		}
 
 		static void TapPopup(CGameHarness harness, Vector2 position)
 		{
-			CExitPopup popup = CGameHarness.Get<CExitPopup>(Screen(harness, TScreenType.Main), "ExitPopup");
+			CExitPopup popup = CGameHarness.Get<CExitPopup>(harness.Screen(TScreenType.Main), "ExitPopup");
 			CGameHarness.Tap(CGameHarness.Get<CTouchManager>(popup, "TouchManager"), position);
 			harness.Frames(1);
 		}
@@ -280,7 +275,7 @@ namespace SolviZa.Tests
 		/// </summary>
 		static void Back(CGameHarness harness)
 		{
-			typeof(CMainGame).GetMethod("HandleBackButton", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(harness.Game, null);
+			harness.Back();
 			harness.Frames(1);
 		}
 
