@@ -101,9 +101,9 @@ namespace SolviZa.LemonCore
             }
 
             this._State = TFileReadWriteState.Writing;
-            // OpenOrCreate does not truncate, so a shorter write leaves old trailing bytes from a
-            // longer previous file.
-            this.FileStream = new FileStream(this.FilePath, FileMode.OpenOrCreate);
+            // Create truncates, so a shorter write leaves no old trailing bytes from a longer
+            // previous file.
+            this.FileStream = new FileStream(this.FilePath, FileMode.Create);
 
             this.WriteGuid(FORMAT_ID);
             this.WriteInt((int)TFormatVersion.Latest);
@@ -123,9 +123,11 @@ namespace SolviZa.LemonCore
             {
                 throw new System.Exception("Cannot read bytes while in file state: " + this.State.ToString());
             }
-            // The return count from Read is ignored, so at end of file the rest of the buffer
-            // stays zero.
-            this.FileStream.Read(buffer, 0, buffer.Length);
+            // A file that ends before the buffer is full is refused rather than read as zeros.
+            if (this.FileStream.Read(buffer, 0, buffer.Length) != buffer.Length)
+            {
+                throw new System.Exception("Unexpected end of file.");
+            }
         }
         private void WriteBytes(byte[] value)
         {

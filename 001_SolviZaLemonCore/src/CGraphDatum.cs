@@ -42,6 +42,7 @@ namespace SolviZa.LemonCore
             Dot.Tint = Color;
             Dot.Height *= Scale;
             Dot.Width *= Scale;
+            Dot.Visible = startVisible;
         }
 
         public void Dispose()

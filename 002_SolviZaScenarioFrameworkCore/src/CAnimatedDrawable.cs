@@ -23,7 +23,8 @@ namespace SolviZa.ScenarioFrameworkCore
         public int AllowedAnimationState;
 
         
-        private Random Rng = new Random();
+        // One generator for all, so drawables made in the same clock tick still start apart.
+        private static Random Rng = new Random();
 
 
         public CAnimatedDrawable(IScenarioSystems scenarioSystems, int zLayer_, Vector2 position_, CAnimatedTextureInfo textureInfo, bool randomStart = false)

@@ -17,7 +17,7 @@ namespace SolviZa.ScenarioFrameworkCore
 			set {
 				if (_Width == value)
 					return;
-				if (_Width <= 0)
+				if (value <= 0)
 					throw new Exception ("Invalid line width: "+value);
 				_Width = value;
 				Dirty = true;

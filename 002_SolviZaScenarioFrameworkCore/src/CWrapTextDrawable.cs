@@ -101,7 +101,8 @@ namespace SolviZa.ScenarioFrameworkCore
         private void Render()
         {
             SafeDispose.Dispose(ref RenderTarget);
-            RenderTarget = new RenderTarget2D(GraphicsDevice, (int)TextSize.X, (int)TextSize.Y);
+            // At least one pixel each way, as empty text measures zero and a target can't be.
+            RenderTarget = new RenderTarget2D(GraphicsDevice, Math.Max(1, (int)TextSize.X), Math.Max(1, (int)TextSize.Y));
 
             GraphicsDevice.SetRenderTarget(RenderTarget);
             GraphicsDevice.Clear(Color.Transparent);
@@ -226,7 +227,9 @@ namespace SolviZa.ScenarioFrameworkCore
                     if (weCouldBreak || lastChar)
                     {
                         measuredSize = Font.MeasureString(ShownText);
-                        if (measuredSize.Value.X > MaxWidthPx)
+                        // Only the line being built is held to the limit, so an earlier line
+                        // wider than it does not push each later word onto its own line.
+                        if (Font.MeasureString(ShownText.Substring(ShownText.LastIndexOf('\n') + 1)).X > MaxWidthPx)
                         {
                             // The character just added is left out, so the newly typed space is
                             // never picked as the break point.

@@ -141,6 +141,13 @@ namespace Android.Content.Res
 			StartOffset = startOffset_;
 			Length = length_;
 		}
+
+		/// <summary>
+		/// The descriptor only names its file here, so there is nothing held open to close.
+		/// </summary>
+		public void Close()
+		{
+		}
 	}
 }
 

@@ -103,15 +103,23 @@ namespace SolviZa.Tests
 				CGameHarness.Tap(touch, SportsConstants.RestartButtonCenter);
 				Assert.Equal("Intro", State(game));
 				Assert.Equal("Restarting", CGameHarness.Get<CImageTextDrawable>(game, "RestartText").Text);
+				Assert.Equal("Released", CGameHarness.Get<object>(music, "State").ToString());
 				Step(game, 5000);
 				Step(game, 10);
 				Assert.Equal("Playing", State(game));
 
-				// After the last round New Game plays the set again.
-				Step(game, 120 * 1000);
-				for (int i = 0; i < 12; i++)
+				// A ball kicked as the time runs out comes back with no glow, so no miss can follow.
+				Step(game, 119 * 1000 - (int)CGameHarness.Get<TimeSpan>(game, "StateTime").TotalMilliseconds);
+				TapBall(game);
+				Assert.Equal("Playing", State(game));
+				Step(game, 120 * 1000 - (int)CGameHarness.Get<TimeSpan>(game, "StateTime").TotalMilliseconds);
+				for (int i = 0; i < 3; i++)
 					Step(game, 500);
-				Assert.Equal("HighScore", State(game));
+				Assert.False(CGameHarness.Get<CGlow>(CGameHarness.Get<CFootballIdle>(Football(game), "Idle"), "Glow").Enabled);
+
+				// After the last round New Game plays the set again.
+				while (State(game) != "HighScore")
+					Step(game, 500);
 				CGameHarness.Tap(CGameHarness.Get<CTouchManager>(CGameHarness.Get<CHighScoreScreen>(game, "HighScoreScreen"), "TouchManager"), HighScoreConstants.RestartButtonCenter);
 				Assert.Equal("Intro", State(game));
 				Assert.Equal("New Game", CGameHarness.Get<CImageTextDrawable>(game, "RestartText").Text);

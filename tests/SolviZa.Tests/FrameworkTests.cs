@@ -88,6 +88,66 @@ namespace SolviZa.Tests
 			}
 		}
 
+		[Fact]
+		public void DrawManagerDrawsEachLayerOverTheLayersBelowIt()
+		{
+			using (CGameHarness harness = new CGameHarness().Start())
+			{
+				CScenarioBase scenario = harness.ActiveScenario;
+				GraphicsDevice device = harness.Game.GraphicsDevice;
+				CTextureDrawable[] sprites = Enumerable.Range(0, 40).Select(i => new CTextureDrawable(scenario, 1000 + i, new Vector2(8 * i, 0),
+					LemonCore.FrontEndScenario.Textures.GraphBacking) { Tint = i % 2 == 0 ? Color.Blue : Color.Red }).ToArray();
+				scenario.DrawManager.Draw(new GameTime());
+				using (RenderTarget2D target = new RenderTarget2D(device, device.Viewport.Width, device.Viewport.Height))
+				{
+					device.SetRenderTarget(target);
+					scenario.DrawManager.Draw(new GameTime());
+					device.SetRenderTarget(null);
+					// Each sprite starts 8 units right of the one below it, so the band it starts
+					// shows its own tint.
+					Color[] row = new Color[device.Viewport.Width];
+					target.GetData(0, new Rectangle(0, 20, row.Length, 1), row, 0, row.Length);
+					Color[] bands = sprites.Select(sprite => row[(int)Vector2.Transform(sprite.Position + new Vector2(4, 0), scenario.DrawManager.CameraMatrix).X]).ToArray();
+					Assert.Equal(sprites.Select(sprite => sprite.Tint == Color.Red), bands.Select(color => color.R > color.B));
+				}
+				foreach (CTextureDrawable sprite in sprites)
+					sprite.Dispose();
+			}
+		}
+
+		[Fact]
+		public void WrapTextBreaksOnlyALineOverTheLimitAndDrawsEmptyText()
+		{
+			using (CGameHarness harness = new CGameHarness().Start())
+			{
+				CAssetInfo font = LemonCore.FrontEndScenario.Fonts.Small;
+				CWrapTextDrawable text = new CWrapTextDrawable(harness.ActiveScenario, 0, Vector2.Zero, font, "");
+				text.Recalculate();
+
+				text.MaxWidthPx = (int)harness.ActiveScenario.AssetManager.Fonts[font].MeasureString("one two ").X;
+				text.Text = "abcdefghijklmnopqrstuvwxyz one two three";
+				text.Recalculate();
+				Assert.Equal("abcdefghijklmnopqrstuvwxyz\none two\nthree", CGameHarness.Get<string>(text, "ShownText"));
+				text.Dispose();
+			}
+		}
+
+		[Fact]
+		public void Mp3PlayedAgainReleasesThePlayerItReplaces()
+		{
+			using (CGameHarness harness = new CGameHarness())
+			{
+				CAndroidMp3Sound sound = new CAndroidMp3Sound("Content/Mp3s/EndGame.mp3");
+				sound.Play();
+				Android.Media.MediaPlayer first = CGameHarness.Get<Android.Media.MediaPlayer>(sound, "MediaPlayer");
+				sound.SetPause(true);
+				sound.Play();
+				Assert.Equal("Released", CGameHarness.Get<object>(first, "State").ToString());
+				Assert.True(sound.IsPlaying());
+				sound.Dispose();
+			}
+		}
+
 		static bool Loaded(Func<object> read)
 		{
 			try

@@ -15,6 +15,7 @@ using SolviZa.LemonCore;
 using SolviZa.LemonCore.AssessmentScenario;
 using SolviZa.LemonCore.Eeg;
 using SolviZa.LemonCore.FrontEndScenario;
+using SolviZa.LemonCore.Sports;
 using SolviZa.LemonCore.Sports.Neuro;
 using SolviZa.LemonCore.Sports.Neuro.FootballScenario;
 using SolviZa.ScenarioFrameworkCore;
@@ -179,6 +180,8 @@ namespace SolviZa.Tests
 				RunFor(harness, 0, () => eeg.Evaluator.EegError == TSimpleEegError.SignalPoor);
 				Assert.True(CGameHarness.Get<ISprite>(brain, "CheckDeviceSprite").Visible);
 				Assert.False(CGameHarness.Get<ISprite>(brain, "ExcessTensionSprite").Visible);
+				// With no filter in training there is nothing to score.
+				Assert.Equal(0, CEegScoreCalculator.GetSystemScore(new double[0]));
 			}
 		}
 
@@ -211,6 +214,22 @@ namespace SolviZa.Tests
 					List<CGraphDatum> dots = CGameHarness.Get<List<CGraphDatum>>(CGameHarness.Get<CGraphLine>(graph, "DataLine"), "Dots");
 					Assert.Equal(new[] { 0.0, 1.0 }, dots.Select(d => d.YValue));
 				}
+				CGraphLine hidden = CGameHarness.Get<CGraphLine>(graphs.GenerateDailyGraph(), "DataLine");
+				hidden.Visible = false;
+				hidden.AddData(0.5);
+				Assert.DoesNotContain(CGameHarness.Get<List<CGraphDatum>>(hidden, "Dots"), d => d.Visible);
+
+				// New Game on the high-score screen, won too: at the top AI level that keeps the level.
+				int top = NeuroSportConstants.AiDifficultyLevels.Length - 1;
+				harness.Game.PlayerSettings.AiDifficultyIndex = top;
+				while (CGameHarness.Get<object>(game, "State").ToString() != "HighScore")
+					Step(game, 100);
+				CGameHarness.Tap(CGameHarness.Get<CTouchManager>(CGameHarness.Get<CHighScoreScreen>(game, "HighScoreScreen"), "TouchManager"), HighScoreConstants.RestartButtonCenter);
+				RunFor(harness, 0, () => { Step(game, 100); return CGameHarness.Get<object>(game, "State").ToString() == "Playing"; });
+				RunFor(harness, 0.5);
+				while (CGameHarness.Get<object>(game, "State").ToString() != "Outro")
+					Step(game, 100);
+				Assert.Equal(top, new CPlayerSettings().AiDifficultyIndex);
 			}
 		}
 

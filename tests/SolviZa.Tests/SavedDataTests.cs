@@ -56,6 +56,14 @@ namespace SolviZa.Tests
 				CProtocolAssessmentData assessment = loaded.AssessmentData.GetAverageData(TEegProtocolId.CalmAwareness);
 				Assert.Equal(new[] { 5.5, 3.5 }, assessment.FilterData.Select(f => f.TrainingMean));
 				Assert.Equal(new[] { 0.25 }, assessment.FilterData.Skip(1).Select(f => f.SnippedStdDev));
+
+				// A shorter save leaves none of the longer one behind it.
+				FileInfo file = new FileInfo(Path.Combine(harness.Home, "Documents", "Settings.bin"));
+				long longer = file.Length;
+				loaded.AttentionData.Clear();
+				loaded.Save();
+				file.Refresh();
+				Assert.True(file.Length < longer);
 			}
 		}
 

@@ -90,8 +90,8 @@ namespace SolviZa.LemonCore.Eeg
                 total += filterScore;
             }
 
-            // With no training filters the count is zero; 0/0 gives NaN in double arithmetic.
-            double ret = total / filterScores.Count();
+            // With no training filters there is nothing to average, so the score is 0.
+            double ret = filterScores.Any() ? total / filterScores.Count() : 0;
             return Math.Max(0, Math.Min(1, ret)); // clamp to 0-1
         }
     }

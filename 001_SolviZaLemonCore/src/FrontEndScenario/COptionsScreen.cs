@@ -62,6 +62,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
             SafeDispose.Dispose(ref MusicSlider);
             SafeDispose.Dispose(ref SoundEffectSlider);
             SafeDispose.Dispose(ref GuestTitle);
+            SafeDispose.Dispose(ref Dialog);
 
             base.Dispose();
         }

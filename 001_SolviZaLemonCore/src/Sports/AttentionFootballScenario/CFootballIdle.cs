@@ -120,7 +120,7 @@ namespace SolviZa.LemonCore.Sports.AttentionFootballScenario
         public void SetVisible(bool visible)
         {
             Football.Visible = visible;
-            Glow.Enabled = visible;
+            Glow.Enabled = visible && KickEnabled;
 
             if (visible)
             {

@@ -195,9 +195,9 @@ internal abstract class CNeuroSportsScenarioBase : CSportsScenarioBase
       this.SportsEeg.SaveSession(this.PlayerSettings);
 
       // If the player won the game then increase the AI difficulty level.
-      if (this.ScoreBoard.GetWinner() == 0 && this.PlayerSettings.AiDifficultyIndex < NeuroSportConstants.AiDifficultyLevels.Length - 1)
+      if (this.ScoreBoard.GetWinner() == 0)
       {
-         this.PlayerSettings.AiDifficultyIndex++;
+         this.PlayerSettings.AiDifficultyIndex = Math.Min(this.PlayerSettings.AiDifficultyIndex + 1, NeuroSportConstants.AiDifficultyLevels.Length - 1);
       }
       else if (this.PlayerSettings.AiDifficultyIndex > 0)
       {

@@ -40,10 +40,12 @@ namespace SolviZa.ScenarioFrameworkAndroid
 			SetVolume (volumePercent_);
 			if (IsPlaying ())
 				return;
+			Stop();
 			var assetFileDescriptor = Game.Activity.Assets.OpenFd(FilePath);
 			MediaPlayer = new MediaPlayer();
 			MediaPlayer.SetAudioStreamType(Android.Media.Stream.Music);
 			MediaPlayer.SetDataSource(assetFileDescriptor.FileDescriptor, assetFileDescriptor.StartOffset, assetFileDescriptor.Length);
+			assetFileDescriptor.Close();
 			MediaPlayer.Looping = Looping;
 			VolumePercent = volumePercent_;
 			SetVolume(volumePercent_);
@@ -54,7 +56,7 @@ namespace SolviZa.ScenarioFrameworkAndroid
 
 		public void Stop ()
 		{
-			if (!IsPlaying ())
+			if (MediaPlayer == null)
 				return;
 			MediaPlayer.Stop ();
 			// After Stop the player is released, so SetPause before the next Play does nothing.
@@ -78,9 +80,9 @@ namespace SolviZa.ScenarioFrameworkAndroid
 		{
 			VolumePercent = percent;
 			if (MediaPlayer != null) {
-				// -ln(1 - v) maps the linear percent to the player level; e.g. 0.5 gives about
-				// 0.69.
-				float log1 = (float)-Math.Log (1.0f - VolumePercent);
+				// -ln(1 - v) maps the linear percent to the player level, held at most 1; e.g. 0.5
+				// gives about 0.69 and 1 gives 1.
+				float log1 = (float)Math.Min (1.0, -Math.Log (1.0f - VolumePercent));
 				MediaPlayer.SetVolume (log1, log1);
 			}
 		}
