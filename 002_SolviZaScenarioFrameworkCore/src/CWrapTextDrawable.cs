@@ -222,14 +222,15 @@ namespace SolviZa.ScenarioFrameworkCore
 
                     Vector2? measuredSize = null;
 
-                    // Width is only measured at break points and at the end, so a single word
-                    // wider than the limit stays on one line.
-                    if (weCouldBreak || lastChar)
+                    // Width is only measured at break points, newlines and the end, so a single
+                    // word wider than the limit stays on one line.
+                    if (weCouldBreak || charsAreDone || lastChar)
                     {
                         measuredSize = Font.MeasureString(ShownText);
-                        // Only the line being built is held to the limit, so an earlier line
-                        // wider than it does not push each later word onto its own line.
-                        if (Font.MeasureString(ShownText.Substring(ShownText.LastIndexOf('\n') + 1)).X > MaxWidthPx)
+                        // Only the line that the character just added ends is held to the limit,
+                        // so an earlier line wider than it does not push each later word onto its
+                        // own line.
+                        if (Font.MeasureString(ShownText.Substring(ShownText.LastIndexOf('\n', Math.Max(0, ShownText.Length - 2)) + 1)).X > MaxWidthPx)
                         {
                             // The character just added is left out, so the newly typed space is
                             // never picked as the break point.

@@ -125,9 +125,9 @@ namespace SolviZa.Tests
 				text.Recalculate();
 
 				text.MaxWidthPx = (int)harness.ActiveScenario.AssetManager.Fonts[font].MeasureString("one two ").X;
-				text.Text = "abcdefghijklmnopqrstuvwxyz one two three";
+				text.Text = "abcdefghijklmnopqrstuvwxyz one two three\nfour";
 				text.Recalculate();
-				Assert.Equal("abcdefghijklmnopqrstuvwxyz\none two\nthree", CGameHarness.Get<string>(text, "ShownText"));
+				Assert.Equal("abcdefghijklmnopqrstuvwxyz\none two\nthree\nfour", CGameHarness.Get<string>(text, "ShownText"));
 				text.Dispose();
 			}
 		}
