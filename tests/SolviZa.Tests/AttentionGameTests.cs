@@ -115,7 +115,7 @@ namespace SolviZa.Tests
 				Step(game, 120 * 1000 - (int)CGameHarness.Get<TimeSpan>(game, "StateTime").TotalMilliseconds);
 				for (int i = 0; i < 3; i++)
 					Step(game, 500);
-				Assert.False(CGameHarness.Get<CGlow>(CGameHarness.Get<CFootballIdle>(Football(game), "Idle"), "Glow").Enabled);
+				Assert.Equal("Disabled", GlowState(game));
 
 				// After the last round New Game plays the set again.
 				while (State(game) != "HighScore")
