@@ -184,7 +184,6 @@ namespace SolviZa.LemonCore
 	
 		private void RemoveScenario(CLemonScenarioBase scenario)
 		{
-			var scenarioType = scenario.ScenarioType;
 			Scenarios.Remove(scenario.ScenarioType);
 			ScenarioStack.Remove(scenario.ScenarioType);
 
@@ -235,10 +234,8 @@ namespace SolviZa.LemonCore
 		private void EndActiveScenario()
 		{
 			//Close current scenario.
-			var toRemove = ActiveScenario;
-
 			// The ordering of the calls below is important.
-			RemoveScenario(toRemove);
+			RemoveScenario(ActiveScenario);
 
 			ActiveScenario = null;
 			ActivateNextScenario();
