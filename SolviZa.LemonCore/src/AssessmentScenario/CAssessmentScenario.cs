@@ -20,7 +20,7 @@ namespace SolviZa.LemonCore.AssessmentScenario
         /// Must stay equal to ASSESSMENT_TIME_SECONDS * 1000; the seconds value is shown as the
         /// starting countdown text, while this value drives the countdown.
         /// </summary>
-        private const double ASSESSMENT_TIME_MS = 30000.0;
+        private const double ASSESSMENT_TIME_MS = Constants.AssessmentMs;
 
         // Members
         private CPlayerSettings PlayerSettings;
@@ -94,10 +94,10 @@ namespace SolviZa.LemonCore.AssessmentScenario
             {
                 string protocolDisplayText = EegProtocols.GetDisplayName(TEegProtocolId.CalmAwareness);
                 this.ProtocolText = this.CreateText(protocolDisplayText, Constants.ProtocolTextCenter);
-                this.EyesText = this.CreateText("Please keep your eyes open.", Constants.EyesTextCenter);
-                this.AlertText = this.CreateText("Stay alert and focus on the star.", Constants.AlertTextCenter);
-                this.InformedText = this.CreateText("You will be informed when the time is up.", Constants.InformedTextCenter);
-                this.TimeRemainingText = this.CreateText("Time Remaining:", Constants.TimeRemainingTextCenter);
+                this.EyesText = this.CreateText(Constants.EyesText, Constants.EyesTextCenter);
+                this.AlertText = this.CreateText(Constants.AlertText, Constants.AlertTextCenter);
+                this.InformedText = this.CreateText(Constants.InformedText, Constants.InformedTextCenter);
+                this.TimeRemainingText = this.CreateText(Constants.TimeRemainingText, Constants.TimeRemainingTextCenter);
                 {
                     string assessTime = ASSESSMENT_TIME_SECONDS.ToString();
                     this.TimeText = this.CreateText(assessTime, Constants.TimeTextCenter);
@@ -105,7 +105,7 @@ namespace SolviZa.LemonCore.AssessmentScenario
                 }
                 this.ErrorText = this.CreateText("Error Test", Constants.ErrorTextCenter);
                 this.ErrorText.Tint = Microsoft.Xna.Framework.Color.Red;
-                this.WarningText = new SolviZa.ScenarioFrameworkCore.CImageTextDrawable(this, (int)TZLayer.Text, Constants.WarningTextCenter, Fonts.Small, "Warning!  Some errors have occurred, which may invalidate your assessment.");
+                this.WarningText = new SolviZa.ScenarioFrameworkCore.CImageTextDrawable(this, (int)TZLayer.Text, Constants.WarningTextCenter, Fonts.Small, Constants.ErrorWarning);
                 this.WarningText.Alignment = SolviZa.ScenarioFrameworkCore.TImageAlignment.Center;
             }
             this.Background = new SolviZa.ScenarioFrameworkCore.CTextureDrawable(this, (int)TZLayer.Background, Vector2.Zero, Textures.Background);
@@ -255,7 +255,7 @@ namespace SolviZa.LemonCore.AssessmentScenario
                     if(timeRemainingMS <= 0)
                     {
                         this.State = TState.TimesUp;
-                        this.TimeText.Text = "Time's up.";
+                        this.TimeText.Text = Constants.TimesUpText;
 
                         this.StateSound = this.GetStateSound();
                         this.StateSound.Play(this.SoundVolume);
@@ -297,13 +297,13 @@ namespace SolviZa.LemonCore.AssessmentScenario
                         string title, saveMsg;
                         if(CheckErrorWarning())
                         {
-                            title = "Baseline Completed With Errors.";
-                            saveMsg = "Your baseline was completed, but some errors occurred while recording.  Would you still like to save this baseline?";
+                            title = Constants.SaveErrorTitle;
+                            saveMsg = Constants.SaveErrorMessage;
                         }
                         else
                         {
-                            title = "Daily Baseline Completed!";
-                            saveMsg = "Today's baseline is completed.\nWould you like to save this data?";
+                            title = Constants.SaveTitle;
+                            saveMsg = Constants.SaveMessage;
                         }
                         this.SaveDialog = this.AppSystems.Platform.ShowSimpleDialog(title, saveMsg, TDialogStyle.YesNo);
                     }
@@ -396,7 +396,7 @@ namespace SolviZa.LemonCore.AssessmentScenario
         /// </summary>
         private bool CheckErrorWarning()
         {
-            return this.WarningTime.TotalMilliseconds > 5000.0;
+            return this.WarningTime.TotalMilliseconds > Constants.WarningThresholdMs;
         }
         private void ExitButton_Clicked(CButtonBase sender)
         {

@@ -33,7 +33,8 @@ namespace SolviZa.LemonCore.AssessmentScenario
 		public const string TimeRemainingText		= "Time Remaining:";
 		public const string TimesUpText				= "Time's up.";
 		/// <summary>
-		/// Below this many milliseconds remaining, the countdown is treated as near its end.
+		/// Above this many milliseconds of signal errors, the baseline is flagged as possibly
+		/// invalid.
 		/// </summary>
 		public const double WarningThresholdMs		= 5000;
 
@@ -45,7 +46,7 @@ namespace SolviZa.LemonCore.AssessmentScenario
 		public const string SaveErrorMessage		= "Your baseline was completed, but some errors occurred while recording.  Would you still like to save this baseline?";
 
 		/// <summary>
-		/// The assessment lasts 30 seconds; warnings begin in its final 5 seconds.
+		/// The assessment lasts 30 seconds.
 		/// </summary>
 		public const int AssessmentMs				= 30000;
 
