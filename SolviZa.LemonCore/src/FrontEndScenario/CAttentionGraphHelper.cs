@@ -108,18 +108,16 @@ namespace SolviZa.LemonCore.FrontEndScenario
 
             foreach (var time in times)
             {
-                var no = (float)time;
-
                 // A time of exactly -1 scores 0 instead of going through the formula.
-                if (no == -1)
+                if (time == -1)
                     percents.Add(0.0);
                 else
                 {
-                    // Faster means higher: 420 ms scores 1 - 420/2100 = 0.8, 2100 ms scores 0, and
-                    // longer times go below 0.
-                    var newNo = no / 2100.0f;
-                    newNo = 1.0f - newNo;
-                    percents.Add(newNo);
+                    // Faster means higher: 420 ms scores 1 - 420/2100 = 0.8, 2100 ms (the longest
+                    // glow) scores 0, and longer times go below 0.
+                    var percent = time / Sports.AttentionFootballScenario.Constants.GlowMs;
+                    percent = 1.0f - percent;
+                    percents.Add(percent);
                 }
             }
 

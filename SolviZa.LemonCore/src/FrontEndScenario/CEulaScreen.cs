@@ -62,7 +62,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
 
         void EulaButton_Clicked(CButtonBase sender)
         {
-            ScenarioSystems.AppSystems.Platform.OpenWebBrowser("http://www.vendor.example/eula");
+            ScenarioSystems.AppSystems.Platform.OpenWebBrowser(Constants.EulaUrl);
         }
 
         void CheckBox_Clicked(CButtonBase sender)

@@ -23,7 +23,7 @@ namespace SolviZa.LemonCore.FrontEndScenario {
          Backing = new CTextureDrawable(ScenarioSystems, zBase, ExitConatants.BackingCenter, Textures.ExitBacking) {
             Alignment = TImageAlignment.Center
          };
-         Title = new CImageTextDrawable(ScenarioSystems, (zBase + 1), ExitConatants.TitleCenter, Fonts.Large, "Leave This Game?") {
+         Title = new CImageTextDrawable(ScenarioSystems, (zBase + 1), ExitConatants.TitleCenter, Fonts.Large, ExitConatants.TitleText) {
             Alignment = TImageAlignment.Center,
             Tint = Color.Black
          };
@@ -82,7 +82,7 @@ namespace SolviZa.LemonCore.FrontEndScenario {
       /// Rate and website buttons open a browser but leave the popup open.
       /// </summary>
       private void RateButton_Clicked(CButtonBase sender) {
-         ScenarioSystems.AppSystems.Platform.OpenWebBrowser("https://play.google.com/store/apps/details?id=com.LorveMex.ZenFootballFree");
+         ScenarioSystems.AppSystems.Platform.OpenWebBrowser(Constants.StoreUrl);
       }
       private void WebsiteButton_Clicked(CButtonBase sender) {
          ScenarioSystems.AppSystems.Platform.OpenWebBrowser("http://www.sample-studio.example");

@@ -132,8 +132,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
         void MindWaveButton_Click(CButtonBase sender)
         {
             // Opens the headset's store page in the browser.
-            ScenarioSystems.AppSystems.Platform.OpenWebBrowser(
-                "http://www.amazon.com/MindWave-Mobile-with-MyndPlay/dp/B00AJS5OC2/ref=sr_1_1?s=electronics&ie=UTF8&qid=1375913274&sr=1-1&keywords=neurosky+mindwave+mobile");
+            ScenarioSystems.AppSystems.Platform.OpenWebBrowser(Constants.MindWaveUrl);
         }
     }
 }

@@ -62,10 +62,9 @@ namespace SolviZa.LemonCore.FrontEndScenario
 
             foreach (double value in values)
             {
-                double actualValue = (double)value;
-                if (actualValue > actualMax)
+                if (value > actualMax)
                 {
-                    actualMax = actualValue;
+                    actualMax = value;
                 }
             }
 
@@ -93,13 +92,13 @@ namespace SolviZa.LemonCore.FrontEndScenario
             this.YLines = new List<CLineDrawable>(labelCount);
 
             // Plot height leaves a 20-pixel margin at the top and the origin offset at the bottom.
-            float graphHeight = height - GraphConstants.OriginOffset.Y - 20f;
+            float graphHeight = height - GraphConstants.OriginOffset.Y - GraphConstants.TopMargin;
 
             for (int i = 0; i < labelCount; i++)
             {
                 // Label 0 sits at the bottom and the last label 20 pixels from the top. For
                 // example, with graphHeight 200 and maxLabelIndex 4, label 1 is at 170.
-                float localHeight = graphHeight * (maxLabelIndex - i) / maxLabelIndex + 20f;
+                float localHeight = graphHeight * (maxLabelIndex - i) / maxLabelIndex + GraphConstants.TopMargin;
                 Vector2 labelHead = topLeft + new Vector2(GraphConstants.OriginOffset.X, localHeight);
                 Vector2 labelPosition = labelHead + GraphConstants.LabelOffset;
 
@@ -118,7 +117,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
                     yLine.Color = Color.Black;
                     yLine.Head = labelHead + GraphConstants.YLineOffset;
                     yLine.Tail = topLeft + new Vector2(width, localHeight);
-                    yLine.Width = 2;
+                    yLine.Width = GraphConstants.YLineWidth;
 
                     this.YLines.Add(yLine);
                 }
@@ -130,7 +129,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
             Vector2 graphOrigin = new Vector2(
                 GraphConstants.OriginOffset.X, height - GraphConstants.OriginOffset.Y);
 
-            Vector2 graphMax = new Vector2(width - 10f, 20f);
+            Vector2 graphMax = new Vector2(width - GraphConstants.RightMargin, GraphConstants.TopMargin);
 
             // The origin and the top-right corner are made relative to the plot's center.
             graphOrigin = topLeft + graphOrigin - dataCenter;
@@ -143,9 +142,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
 
             foreach (double value in values)
             {
-                double actualValue = (double)value;
-
-                this.DataLine.AddData(actualValue);
+                this.DataLine.AddData(value);
             }
         }
 

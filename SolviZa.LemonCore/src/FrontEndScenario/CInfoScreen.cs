@@ -26,10 +26,10 @@ namespace SolviZa.LemonCore.FrontEndScenario
         {
             // Buttons and the version label sit at zBase + 2, which draws them above the text box
             // at zBase.
-            this.ExitButton = new CImageButton(this.ScenarioSystems, this.TouchManager, zBase + 2, InfoConstants.ExitCenter, Textures.HomeButton, 100, 100);
+            this.ExitButton = new CImageButton(this.ScenarioSystems, this.TouchManager, zBase + 2, InfoConstants.ExitCenter, Textures.HomeButton, Constants.SmallButtonWidth, Constants.SmallButtonHeight);
             this.ExitButton.Clicked += this.ExitButton_Clicked;
 
-            this.TextBox = new CScrollingTextBox(this.ScenarioSystems, this.TouchManager, zBase, InfoConstants.TextTopLeft, 800, 400);
+            this.TextBox = new CScrollingTextBox(this.ScenarioSystems, this.TouchManager, zBase, InfoConstants.TextTopLeft, InfoConstants.TextWidth, InfoConstants.TextHeight);
 
             this.EulaButton = new CImageButton(this.ScenarioSystems, this.TouchManager, zBase + 2, InfoConstants.EulaCenter, Textures.EulaButton);
             this.EulaButton.Clicked += this.EulaButton_Clicked;

@@ -335,16 +335,14 @@ namespace SolviZa.LemonCore.FrontEndScenario
                 return;
             }
 
-            var selectedGameType = (TGameType)GameButtonGroup.SelectedIndex;
-            var playerSettings = PlayerSettings;
-            playerSettings.SelectedGameType = selectedGameType;
-            playerSettings.GameCount = GetGameCountFromIndex(GameCountButtonGroup.SelectedIndex);
+            PlayerSettings.SelectedGameType = (TGameType)GameButtonGroup.SelectedIndex;
+            PlayerSettings.GameCount = GetGameCountFromIndex(GameCountButtonGroup.SelectedIndex);
             // Volume is computed before the enabled flag is changed, because CheckVolume needs the
             // previous enabled value to detect an unmute.
-            playerSettings.MusicVolumePercent = CheckVolume(MusicMuteButton.Selected, playerSettings.MusicEnabled, playerSettings.MusicVolumePercent);
-            playerSettings.MusicEnabled = !MusicMuteButton.Selected;
-            playerSettings.SoundEffectVolumePercent = CheckVolume(SoundMuteButton.Selected, playerSettings.SoundEffectsEnabled, playerSettings.SoundEffectVolumePercent);
-            playerSettings.SoundEffectsEnabled = !SoundMuteButton.Selected;
+            PlayerSettings.MusicVolumePercent = CheckVolume(MusicMuteButton.Selected, PlayerSettings.MusicEnabled, PlayerSettings.MusicVolumePercent);
+            PlayerSettings.MusicEnabled = !MusicMuteButton.Selected;
+            PlayerSettings.SoundEffectVolumePercent = CheckVolume(SoundMuteButton.Selected, PlayerSettings.SoundEffectsEnabled, PlayerSettings.SoundEffectVolumePercent);
+            PlayerSettings.SoundEffectsEnabled = !SoundMuteButton.Selected;
         }
 
         protected virtual void RefreshFromSettings()
@@ -374,10 +372,10 @@ namespace SolviZa.LemonCore.FrontEndScenario
             {
                 if (!enabledSetting)
                 {
-                    if (volumeSetting < 0.01f)
+                    if (volumeSetting < Constants.MuteThreshold)
                     {
                         // Unmuting but volume is off, set default volume.
-                        volumeSetting = 0.2f;
+                        volumeSetting = Constants.UnMutePercent;
                     }
                 }
             }

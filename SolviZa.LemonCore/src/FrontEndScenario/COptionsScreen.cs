@@ -29,7 +29,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
         public COptionsScreen(IScenarioSystems scenarioSystems_, int zBase) : base(scenarioSystems_)
         {
             //Create elements
-            ExitButton = new CImageButton(ScenarioSystems, TouchManager, zBase, OptionsConstants.ExitCenter, Textures.HomeButton, 100, 100);
+            ExitButton = new CImageButton(ScenarioSystems, TouchManager, zBase, OptionsConstants.ExitCenter, Textures.HomeButton, Constants.SmallButtonWidth, Constants.SmallButtonHeight);
             DifficultyLabel = new CImageTextDrawable(ScenarioSystems, zBase, OptionsConstants.DifficultyLabelTopLeft, Fonts.Large, OptionsConstants.DifficulyLabel) { Tint = Color.Black };
             DifficultyButtons = new CUpDownNumberButton(ScenarioSystems, TouchManager, OptionsConstants.DifficultyButtonsMiddleLeft, zBase);
             // Shown as 1 to 20; stored as an index 0 to 19 by subtracting one.

@@ -22,7 +22,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
 		#region Overridable Constants
 
 		// Milliseconds between which we fire events while the button is depressed.
-		private const int RepeatMs = 500;
+		private const int RepeatMs = Constants.UpDownRepeatMs;
 
 		#endregion
 
@@ -105,9 +105,8 @@ namespace SolviZa.LemonCore.FrontEndScenario
 		}
 
 		/// <summary>
-		/// While a half is held, the event repeats every RepeatMs, so holding for 1600 ms fires at
-		/// 500, 1000 and 1500 ms. Both branches of the condition use the same delay, so the first
-		/// repeat waits as long as later ones.
+		/// While a half is held, the first event fires after UpDownFirstRepeatMs and then repeats
+		/// every RepeatMs; both are 500 ms, so holding for 1600 ms fires at 500, 1000 and 1500 ms.
 		/// </summary>
 		public void Update(GameTime gameTime)
 		{
@@ -116,7 +115,7 @@ namespace SolviZa.LemonCore.FrontEndScenario
 				// Time accumulates only while pressed; Press resets it, so a new press always
 				// waits the full delay.
 				TimeSinceLastEvent += gameTime.ElapsedGameTime;
-				if ((EventCount == 0 && TimeSinceLastEvent.TotalMilliseconds >= RepeatMs) || 
+				if ((EventCount == 0 && TimeSinceLastEvent.TotalMilliseconds >= Constants.UpDownFirstRepeatMs) || 
 					(EventCount > 0 && TimeSinceLastEvent.TotalMilliseconds >= RepeatMs))
 				{
 					if (State == TState.TopPressed)
