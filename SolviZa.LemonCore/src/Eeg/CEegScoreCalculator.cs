@@ -84,9 +84,8 @@ namespace SolviZa.LemonCore.Eeg
         public static double GetSystemScore(IEnumerable<double> filterScores)
         {
             double total = 0;
-            foreach (var iFilter in filterScores)
+            foreach (double filterScore in filterScores)
             {
-                double filterScore = iFilter;
                 total += filterScore;
             }
 

@@ -61,8 +61,8 @@ namespace SolviZa.LemonCore.LoadingScenario
 
 			const int BarZ = 1;
 			const int FrontZ = 2;
-			// Centred on a 1024x768 layout.
-			Vector2 loadingBarPos = new Vector2(1024 / 2, 768 / 2);
+			// Centred on the screen.
+			Vector2 loadingBarPos = new Vector2(DrawManager.Width / 2, DrawManager.Height / 2);
 
 			LoadingBarOverlay = new CTextureDrawable(this,
 													 FrontZ,
@@ -116,7 +116,7 @@ namespace SolviZa.LemonCore.LoadingScenario
 				}
 
 				// Alter Loading Bar fill length:
-				float ratio = (float)LoadedAssetCount / (float)this.TotalAssetCount;
+				float ratio = (float)LoadedAssetCount / this.TotalAssetCount;
 				LoadingBar.Width = (int)(this.FinalBarWidth * ratio);
 
 				// Find the next yield return with a non-null object or move to front-end:

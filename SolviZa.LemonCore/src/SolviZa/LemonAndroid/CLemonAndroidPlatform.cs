@@ -8,8 +8,8 @@ using SolviZa.ScenarioFrameworkCore;
 namespace SolviZa.LemonAndroid {
    internal class CLemonAndroidPlatform : CAndroidPlatform, ILemonPlatform {
       public CEegReader CreateEegReader() {
-         // The reader is built on the current activity, cast to an Android Context.
-         return new CEegReader((Context)Game.Activity);
+         // The reader is built on the current activity, which is an Android Context.
+         return new CEegReader(Game.Activity);
       }
    }
 }
