@@ -81,15 +81,15 @@ namespace SolviZa.LemonCore.Sports
             this.TotalScore.Alignment = TImageAlignment.Center;
 
             this.ExitButton = new CImageButton(ScenarioSystems, TouchManager, zBase + 1,
-                HighScoreConstants.ExitButtonCenter, SportsTextures.HomeButton, 100f, 100f);
+                HighScoreConstants.ExitButtonCenter, SportsTextures.HomeButton, SportsConstants.ButtonWidth, SportsConstants.ButtonHeight);
 
             this.RestartTitle = new CImageTextDrawable(ScenarioSystems, zBase + 2,
-                HighScoreConstants.RestartTitleCenter, SportsFonts.HighScoreReset, "New Game");
+                HighScoreConstants.RestartTitleCenter, SportsFonts.HighScoreReset, HighScoreConstants.ReturnTitle);
             this.RestartTitle.Alignment = TImageAlignment.Center;
             this.RestartTitle.Tint = Color.OrangeRed;
 
             this.RestartButton = new CImageButton(ScenarioSystems, TouchManager, zBase + 2,
-                HighScoreConstants.RestartButtonCenter, SportsTextures.RestartButton, 100f, 100f);
+                HighScoreConstants.RestartButtonCenter, SportsTextures.RestartButton, SportsConstants.ButtonWidth, SportsConstants.ButtonHeight);
 
             // Drawn one layer below the restart button so the highlight sits behind it.
             this.RestartHighlight = new CTextureDrawable(this.ScenarioSystems, zBase + 1,
@@ -219,7 +219,7 @@ namespace SolviZa.LemonCore.Sports
             this.DisplayTime += gameTime.ElapsedGameTime;
             // Stays visible after firing, so Finished with exit true repeats every later frame
             // until the owner stops updating or disposes the screen.
-            if (DisplayTime.TotalMilliseconds >= 10000)
+            if (DisplayTime.TotalMilliseconds >= HighScoreConstants.TimeoutMs)
             {
                 InvokeFinished(exit: true);
             }

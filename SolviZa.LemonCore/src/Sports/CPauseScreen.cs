@@ -42,9 +42,9 @@ namespace SolviZa.LemonCore.Sports
 		{
 			// The pause and exit buttons share one position; RefreshVisible shows at most one of
 			// them at a time.
-			PauseButton = new CImageButton(scenarioSystems, touchManager, 103, SportsConstants.PauseButtonCenter, SportsTextures.PauseButton,
+			PauseButton = new CImageButton(scenarioSystems, touchManager, (int)TZLayer.HudItem, SportsConstants.PauseButtonCenter, SportsTextures.PauseButton,
 				SportsConstants.ButtonWidth, SportsConstants.ButtonHeight);
-			ExitButton = new CImageButton(scenarioSystems, touchManager, 103, SportsConstants.PauseButtonCenter, SportsTextures.HomeButton,
+			ExitButton = new CImageButton(scenarioSystems, touchManager, (int)TZLayer.HudItem, SportsConstants.PauseButtonCenter, SportsTextures.HomeButton,
 				SportsConstants.ButtonWidth, SportsConstants.ButtonHeight);
 
 			var dm = scenarioSystems.DrawManager;

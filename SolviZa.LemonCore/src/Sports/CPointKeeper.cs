@@ -45,10 +45,10 @@ namespace SolviZa.LemonCore.Sports
 		public void AddPoints(int points, double scale, Vector2 location)
 		{
 			CPointStar star = new CPointStar(ScenarioSystems,
-											  104,
+											  (int)TZLayer.PointStar,
 											  location,
 											  SportsConstants.PointStarDestination,
-											  .25f,
+											  SportsConstants.PointStarSpeed,
 											  points,
 											  scale);
 			Stars.Add(star);
@@ -59,10 +59,10 @@ namespace SolviZa.LemonCore.Sports
 			// Forces the value negative so a caller passing either sign always subtracts.
 			points = -Math.Abs(points);
 			CPointStar star = new CPointStar(ScenarioSystems,
-											  104,
+											  (int)TZLayer.PointStar,
 											  location,
 											  SportsConstants.PointStarDestination,
-											  .25f,
+											  SportsConstants.PointStarSpeed,
 											  points,
 											  scale);
 			Stars.Add(star);

@@ -38,8 +38,8 @@ namespace SolviZa.LemonCore.Sports
         StarSprite = new CTextureDrawable(scenarioSystems, zBase, startPos, SportsTextures.PointStar);
         StarSprite.Alignment = TImageAlignment.Center;
         // Sizes are cut to whole pixels, e.g. width 64 at scale 0.5 gives 32.
-        StarSprite.Width = (float)(int)(StarSprite.Width * scale);
-        StarSprite.Height = (float)(int)(StarSprite.Height * scale);
+        StarSprite.Width = (int)(StarSprite.Width * scale);
+        StarSprite.Height = (int)(StarSprite.Height * scale);
       }
 
       var text = points_.ToString("N0");
@@ -67,7 +67,7 @@ namespace SolviZa.LemonCore.Sports
       }
 
       // Move towards end.
-      var prospectivePos = TextSprite.Position + Velocity * (float)gameTime.ElapsedGameTime.Milliseconds;
+      var prospectivePos = TextSprite.Position + Velocity * gameTime.ElapsedGameTime.Milliseconds;
       var oldPos = TextSprite.Position;
 
       // Did we go past the destination?

@@ -44,7 +44,7 @@ namespace SolviZa.LemonCore.Sports
 		public CSportsScenarioBase(TScenarioType scenarioType_, IAppSystems appSystems_, CAssetManager assetManager_, int gameCount)
 			: base(scenarioType_, appSystems_, assetManager_)
 		{
-			HudBar = new CTextureDrawable(this, 102, Vector2.Zero, SportsTextures.HudBar);
+			HudBar = new CTextureDrawable(this, (int)TZLayer.HudBar, Vector2.Zero, SportsTextures.HudBar);
 
 			RemainingGameCount = gameCount;
 
@@ -55,9 +55,9 @@ namespace SolviZa.LemonCore.Sports
 			float seVolume = PlayerSettings.GetEffectiveSoundEffectVolume();
 			SoundSystem = new CSoundSystem(this, musicVolume, seVolume);
 
-			PointKeeper = new CPointKeeper(this, 103);
+			PointKeeper = new CPointKeeper(this, (int)TZLayer.HudItem);
 			TouchManager = new CTouchManager(DrawManager);
-			PauseScreen = new CPauseScreen(this, TouchManager, 205);
+			PauseScreen = new CPauseScreen(this, TouchManager, (int)TZLayer.PauseScreen);
 			PauseScreen.Use = TPauseScreenUse.ExitOnly;
 
 			GameOverSoundList = new CSoundList(SoundSystem);
@@ -66,9 +66,9 @@ namespace SolviZa.LemonCore.Sports
 				GameOverSoundList.Add(w);
 			}
 
-			HighScoreScreen = new CHighScoreScreen(this, SoundSystem, 306, RemainingGameCount);
+			HighScoreScreen = new CHighScoreScreen(this, SoundSystem, (int)TZLayer.HighScoreScreen, RemainingGameCount);
 
-			DifficultyText = new CImageTextDrawable(this, 103, SportsConstants.DifficultyMiddleLeft, SportsFonts.Difficulty, "");
+			DifficultyText = new CImageTextDrawable(this, (int)TZLayer.HudItem, SportsConstants.DifficultyMiddleLeft, SportsFonts.Difficulty, "");
 			DifficultyText.Alignment = TImageAlignment.MiddleLeft;
 			DifficultyText.Tint = Color.Black;
 
@@ -150,7 +150,7 @@ namespace SolviZa.LemonCore.Sports
 
 			//	Difficulty is zero-based inside, but showing up as 1-based on the UI should be easier for people to understand.
 			int adjustedDifficultyIndex = 1 + GetDifficultyIndex();
-			DifficultyText.Text = string.Format("Difficulty: {0}", adjustedDifficultyIndex);
+			DifficultyText.Text = string.Format(SportsConstants.DifficultyFormat, adjustedDifficultyIndex);
 
 			switch (State)
 			{
@@ -175,7 +175,7 @@ namespace SolviZa.LemonCore.Sports
 					StateTime += gameTime.ElapsedGameTime;
 					// A round lasts 120 seconds of game time; paused time is not counted because
 					// Paused never advances StateTime.
-					if (StateTime.TotalMilliseconds >= 120 * 1000)
+					if (StateTime.TotalMilliseconds >= SportsConstants.PlayMs)
 					{
 						StopPlaying();
 					}
@@ -195,7 +195,7 @@ namespace SolviZa.LemonCore.Sports
 
 					// Outro text fades in over 2 seconds, e.g. 500 ms gives opacity 0.25, and
 					// holds at 1 afterwards.
-					double ratio = (StateTime.TotalMilliseconds / 2000);
+					double ratio = (StateTime.TotalMilliseconds / SportsConstants.OutroFadeMs);
 					if (ratio > 1)
 					{
 						ratio = 1;
@@ -204,7 +204,7 @@ namespace SolviZa.LemonCore.Sports
 
 					// After 5 seconds of outro, the remaining round count decides between the
 					// high-score screen and another round.
-					if (StateTime.TotalMilliseconds >= 5 * 1000)
+					if (StateTime.TotalMilliseconds >= SportsConstants.OutroMs)
 					{
 						State = TState.HighScore;
 						RemainingGameCount--;
@@ -261,7 +261,7 @@ namespace SolviZa.LemonCore.Sports
 			string text;
 			Color color;
 			GetOutroUi(out text, out color);
-			OutroText = new CImageTextDrawable(this, 103, SportsConstants.OutroTextCenter, SportsFonts.OutroText, text);
+			OutroText = new CImageTextDrawable(this, (int)TZLayer.HudItem, SportsConstants.OutroTextCenter, SportsFonts.OutroText, text);
 			OutroText.Alignment = TImageAlignment.Center;
 			OutroText.Tint = color;
 			OutroText.Opacity = 0f;
@@ -273,7 +273,7 @@ namespace SolviZa.LemonCore.Sports
 		{
 			// Scores are capped at 999,999,999; the total is summed as a long so the add cannot
 			// overflow before the cap.
-			int totalPoints = System.Math.Min(999999999, PointKeeper.PointTotal);
+			int totalPoints = System.Math.Min(SportsConstants.MaxScore, PointKeeper.PointTotal);
 			CGameData data = PlayerSettings.GetGameData(PlayerSettings.SelectedGameType);
 			if (data.HighScore < totalPoints)
 			{
@@ -282,7 +282,7 @@ namespace SolviZa.LemonCore.Sports
 			}
 
 			long newTotal = data.TotalScore + totalPoints;
-			newTotal = System.Math.Min(999999999, newTotal);
+			newTotal = System.Math.Min(SportsConstants.MaxScore, newTotal);
 			data.TotalScore = (int)newTotal;
 
 			data.DifficultyIndex = GetDifficultyIndex();
@@ -304,7 +304,7 @@ namespace SolviZa.LemonCore.Sports
 
 			if (text != "")
 			{
-				RestartText = new CImageTextDrawable(this, 103, SportsConstants.OutroTextCenter, SportsFonts.OutroText, text);
+				RestartText = new CImageTextDrawable(this, (int)TZLayer.HudItem, SportsConstants.OutroTextCenter, SportsFonts.OutroText, text);
 				RestartText.Alignment = TImageAlignment.Center;
 				RestartText.Tint = Color.Blue;
 			}
