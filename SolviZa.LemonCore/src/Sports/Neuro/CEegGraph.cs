@@ -40,7 +40,7 @@ namespace SolviZa.LemonCore.Sports.Neuro
 
             // The line's y range is 0 to 1, matching the raw score's range.
             Line = new CGraphLine(scenarioSystems, zBase + 1, 0, 1, BackingSprite.Position, NeuroSportConstants.GraphBottomLeft,
-                NeuroSportConstants.GraphTopRight, 24, NeuroSportConstants.GraphDatumTint, NeuroTextures.GraphDot);
+                NeuroSportConstants.GraphTopRight, NeuroSportConstants.GraphDataWindowPoints, NeuroSportConstants.GraphDatumTint, NeuroTextures.GraphDot);
         }
 
         public void Dispose()
@@ -62,7 +62,7 @@ namespace SolviZa.LemonCore.Sports.Neuro
             // don't skew.
             ScoreTotal += Evaluator.RawScore*gameTime.ElapsedGameTime.TotalMilliseconds;
             // About one point per 2500 ms; e.g. 1000 ms at 0.2 plus 1500 ms at 0.6 plots 0.44.
-            if (TimeSinceLastGraphData.TotalMilliseconds >= 2500)
+            if (TimeSinceLastGraphData.TotalMilliseconds >= NeuroSportConstants.GraphDataRateMs)
             {
                 // Calculate average
                 var howGood = ScoreTotal/TimeSinceLastGraphData.TotalMilliseconds;

@@ -51,7 +51,7 @@ namespace SolviZa.LemonCore.Sports.Neuro
             Evaluator = evaluator_;
             MaxVolume = maxVolume_;
             // The quietest step is a tenth of the maximum, so music stays audible even at index 0.
-            MinVolume = MaxVolume * 0.1;
+            MinVolume = MaxVolume * MusicConstants.MinVolumeCoeff;
         }
 
         public void Start()
@@ -108,7 +108,7 @@ namespace SolviZa.LemonCore.Sports.Neuro
                 }
 
                 //When we reach 1 second above or below the new score level, then change volumes
-                if(BetterTimespan.TotalMilliseconds >= 1000 && VolumeIndex < MusicConstants.VolumePercents.Length - 1)
+                if(BetterTimespan.TotalMilliseconds >= MusicConstants.ChangeMs && VolumeIndex < MusicConstants.VolumePercents.Length - 1)
                 {
                     //Right, the score has been above the next level for 1 sec, so move up
                     VolumeIndex++;
@@ -116,7 +116,7 @@ namespace SolviZa.LemonCore.Sports.Neuro
                     // step, so the volume climbs at most one step per second.
                     BetterTimespan = TimeSpan.Zero;
                 }
-                else if(WorseTimespan.TotalMilliseconds >= 1000 && VolumeIndex > 0)
+                else if(WorseTimespan.TotalMilliseconds >= MusicConstants.ChangeMs && VolumeIndex > 0)
                 {
                     //And vice-versa for lowering the volume
                     VolumeIndex--;

@@ -34,7 +34,7 @@ internal abstract class CNeuroSportsScenarioBase : CSportsScenarioBase
       this.SportsEeg = new CSportsEeg(this,
                                       this.SoundSystem,
                                       eegSettings,
-                                      103,
+                                      (int)TZLayer.HudItem,
                                       gameData.AutoAdjustDifficulty,
                                       gameData.DifficultyIndex);
 
@@ -167,17 +167,17 @@ internal abstract class CNeuroSportsScenarioBase : CSportsScenarioBase
       switch (winPlayer)
       {
          case 0:
-            text = "You beat the computer!";
+            text = NeuroSportConstants.Player1WinText;
             color = Color.LimeGreen;
             break;
 
          case 1:
-            text = "The computer beat you!";
+            text = NeuroSportConstants.Player2WinText;
             color = Color.Red;
             break;
 
          default:
-            text = "You tied with the computer!";
+            text = NeuroSportConstants.TieText;
             color = Color.Yellow;
             break;
       } // End of switch statement.

@@ -46,7 +46,7 @@ namespace SolviZa.LemonCore.Sports.Neuro
             TimeSinceLastShot += gameTime.ElapsedGameTime;
             // Not carried over; the time just past 2000 ms is dropped, so a long frame does not
             // bring the next shot sooner.
-            if (TimeSinceLastShot.TotalMilliseconds < 2000)
+            if (TimeSinceLastShot.TotalMilliseconds < NeuroSportConstants.ShotMs)
             {
                 return;
             }

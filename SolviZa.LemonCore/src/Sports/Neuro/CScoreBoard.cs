@@ -27,16 +27,16 @@ namespace SolviZa.LemonCore.Sports.Neuro
 		public CScoreBoard (IScenarioSystems scenarioSystems)
 		{
 			// create sprites.
-			Backing = new CTextureDrawable (scenarioSystems, 102,
+			Backing = new CTextureDrawable (scenarioSystems, (int)TZLayer.HudBar,
 					ScoreBoardConstants.BackingPosition, NeuroTextures.ScoreBoard);
 			
 			Vector2 pos = ScoreBoardConstants.BackingPosition + ScoreBoardConstants.LeftScoreOffset;
-			// Score texts sit one layer above the backing at layer 102 so they draw over it.
-			ScoreTexts[0] = new CImageTextDrawable (scenarioSystems, 103, pos, NeuroFonts.ScoreBoard, "0");
+			// Score texts sit one layer above the backing so they draw over it.
+			ScoreTexts[0] = new CImageTextDrawable (scenarioSystems, (int)TZLayer.HudItem, pos, NeuroFonts.ScoreBoard, "0");
 			ScoreTexts[0].Alignment = TImageAlignment.Center;
 			
 			pos = ScoreBoardConstants.BackingPosition + ScoreBoardConstants.RightScoreOffset;
-			ScoreTexts[1] = new CImageTextDrawable (scenarioSystems, 103, pos, NeuroFonts.ScoreBoard, "0");
+			ScoreTexts[1] = new CImageTextDrawable (scenarioSystems, (int)TZLayer.HudItem, pos, NeuroFonts.ScoreBoard, "0");
 			ScoreTexts[1].Alignment = TImageAlignment.Center;
 		}
 

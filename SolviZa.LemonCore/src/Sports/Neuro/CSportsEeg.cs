@@ -29,15 +29,16 @@ namespace SolviZa.LemonCore.Sports.Neuro {
 
       public CSportsEeg(IScenarioSystems scenarioSystems, CSoundSystem soundSystem, IConstEegSystemSettings eegSettings, int zBase, bool autoAdjustDifficulty, int difficultyIndex) {
          
-         ILemonAppSystems castSystems = (ILemonAppSystems)(scenarioSystems.AppSystems);
+         ILemonAppSystems appSystems = (ILemonAppSystems)(scenarioSystems.AppSystems);
          // Shares the app-wide EEG reader from ILemonAppSystems, so AppSystems must implement that
          // interface or the cast throws.
-         EegSystem = new CEegSystem(castSystems.EegReader, eegSettings, true);
-         _Evaluator = new CEegEvaluator(EegSystem, castSystems.PlayerSettings, autoAdjustDifficulty, difficultyIndex);
+         EegSystem = new CEegSystem(appSystems.EegReader, eegSettings, true);
+         _Evaluator = new CEegEvaluator(EegSystem, appSystems.PlayerSettings, autoAdjustDifficulty, difficultyIndex);
          Brain = new CEegBrain(Evaluator);
          BrainSprite = new CEegBrainSprite(scenarioSystems, zBase, NeuroSportConstants.BrainPosition, Brain);
-         // 206 is passed through unchanged as a graph setting.
-         EegGraph = new CEegGraph(scenarioSystems, Evaluator, 206);
+         // The graph sits on the pause screen's item layer, so it shows over the pause backing
+         // when pausing enlarges it.
+         EegGraph = new CEegGraph(scenarioSystems, Evaluator, (int)TZLayer.PauseScreenItem);
          EegGraph.SetScaleAndPosition(NeuroSportConstants.GraphHudCenter, NeuroSportConstants.GraphHudScale);
          _EegMusic = new CEegMusic(soundSystem, Evaluator, 1.0);
          ErrorText = new CImageTextDrawable(scenarioSystems, zBase, NeuroSportConstants.EegErrorMessageCenter, NeuroFonts.EegError, "") {

@@ -55,9 +55,9 @@ namespace SolviZa.LemonCore.Sports.Neuro.FootballScenario
 			SoundSystem = soundSystem_;
 			ZForeground = zForeground_;
 			ZBackground = zBackground_;
-			LeftEdge = new Vector2((float)leftEdge_, 0f);
+			LeftEdge = new Vector2(leftEdge_, 0f);
 			// The ball's area spans half the screen width starting from the left edge.
-			RightEdge = new Vector2((float)scenarioSystems.DrawManager.Width / 2f, 0f) + LeftEdge;
+			RightEdge = new Vector2(scenarioSystems.DrawManager.Width / 2f, 0f) + LeftEdge;
 
 			// Ball sprite:
 			Vector2 pos = LeftEdge + FootballConstants.BallIdleOffset;
@@ -146,11 +146,11 @@ namespace SolviZa.LemonCore.Sports.Neuro.FootballScenario
 		private void UpdateIdle(GameTime gameTime)
 		{
 			// X Position:
-			float deltaX = (float)gameTime.ElapsedGameTime.TotalMilliseconds * 0.25f;
+			float deltaX = (float)gameTime.ElapsedGameTime.TotalMilliseconds * FootballConstants.BallIdleSpeed;
 			// The ball bounces between 100 and 412 pixels right of the left edge; overshoot is
 			// reflected, e.g. min 100 and x 95 gives 105.
-			float min = LeftEdge.X + 100f;
-			float max = LeftEdge.X + 412f;
+			float min = LeftEdge.X + FootballConstants.BallIdleLeftOffset;
+			float max = LeftEdge.X + FootballConstants.BallIdleRightOffset;
 			float x;
 			if (IdleLeft)
 			{
@@ -174,7 +174,7 @@ namespace SolviZa.LemonCore.Sports.Neuro.FootballScenario
 			}
 
 			// Y Position:
-			float deltaY = (float)gameTime.ElapsedGameTime.TotalMilliseconds * 0.05f;
+			float deltaY = (float)gameTime.ElapsedGameTime.TotalMilliseconds * FootballConstants.BallEnterSpeed;
 			float y = Sprite.Position.Y - deltaY;
 			// Y only falls toward the kick height and then stays there, so the crossing check
 			// below can only succeed once the ball has reached that height.
@@ -247,7 +247,7 @@ namespace SolviZa.LemonCore.Sports.Neuro.FootballScenario
 			// Calculate the delta time in seconds:
 			AnimTime += gameTime.ElapsedGameTime;
 			// The upward flight lasts one second; delta runs from 0 to 1.
-			double delta = AnimTime.TotalMilliseconds / 1000.0;
+			double delta = AnimTime.TotalMilliseconds / FootballConstants.KickUpMs;
 			if (delta < 1.0)
 			{
 				// Calculate the position:
@@ -258,9 +258,9 @@ namespace SolviZa.LemonCore.Sports.Neuro.FootballScenario
 				Sprite.Position = CurveToInteroplation(start, end, delta);
 
 				// Calculate the scale:
-				double scale = Lerp(1.0, 0.5, delta);
-				Sprite.Width = (int)((float)Sprite.TextureFrameWidth * scale);
-				Sprite.Height = (int)((float)Sprite.Texture.Height * scale);
+				double scale = Lerp(1.0, FootballConstants.KickUpScale, delta);
+				Sprite.Width = (int)(Sprite.TextureFrameWidth * scale);
+				Sprite.Height = (int)(Sprite.Texture.Height * scale);
 			}
 			else
 			{
@@ -294,7 +294,7 @@ namespace SolviZa.LemonCore.Sports.Neuro.FootballScenario
 			}
 
 			// Determine whether the foot should still be visible:
-			if (AnimTime.TotalMilliseconds >= 50)
+			if (AnimTime.TotalMilliseconds >= FootballConstants.FootAppearMs)
 			{
 				LeftFoot.Visible = false;
 				RightFoot.Visible = false;
@@ -318,17 +318,17 @@ namespace SolviZa.LemonCore.Sports.Neuro.FootballScenario
             AnimTime += gameTime.ElapsedGameTime;
             // The drop into the net lasts 750 ms while shrinking from half to a fifth of full
             // size.
-            double delta = AnimTime.TotalMilliseconds / 750.0;
+            double delta = AnimTime.TotalMilliseconds / FootballConstants.KickDownMs;
             if (delta < 1.0)
             {
                 Vector2 totalMove = FootballConstants.BallDownOffset - FootballConstants.BallUpCenterOffset;
 
                 double posY = FootballConstants.BallUpCenterOffset.Y + SinInterpolation(.25, totalMove.Y, delta);
-                double scale = Lerp(0.50, 0.20, delta);
+                double scale = Lerp(FootballConstants.KickUpScale, FootballConstants.KickDownScale, delta);
 
                 Sprite.Position = new Vector2(Sprite.Position.X, (float)posY);
-                Sprite.Width = (int)((float)Sprite.TextureFrameWidth * scale);
-                Sprite.Height = (int)((float)Sprite.Texture.Height * scale);
+                Sprite.Width = (int)(Sprite.TextureFrameWidth * scale);
+                Sprite.Height = (int)(Sprite.Texture.Height * scale);
             }
             else
             {
@@ -353,7 +353,7 @@ namespace SolviZa.LemonCore.Sports.Neuro.FootballScenario
 			// Calculate the elpased anim time fraction:
 			AnimTime += gameTime.ElapsedGameTime;
 			// The miss bounce fades out over three seconds; opacity equals the remaining fraction.
-			double elapsed = AnimTime.TotalMilliseconds / 3000;
+			double elapsed = AnimTime.TotalMilliseconds / FootballConstants.BallBounceMs;
 			if (elapsed < 1.0)
 			{
 				Sprite.Opacity = 1f - (float)elapsed;
@@ -401,8 +401,8 @@ namespace SolviZa.LemonCore.Sports.Neuro.FootballScenario
 		private Vector2 CurveToInteroplation(Vector2 start, Vector2 end, double percent)
 		{
 			Vector2 diff = end - start;
-			double x = SinInterpolation(0.25, (double)diff.X, percent);
-			double y = SinInterpolation(0.25, (double)diff.Y, percent);
+			double x = SinInterpolation(0.25, diff.X, percent);
+			double y = SinInterpolation(0.25, diff.Y, percent);
 			return start + new Vector2((float)x, (float)y);
 		}
 	}
