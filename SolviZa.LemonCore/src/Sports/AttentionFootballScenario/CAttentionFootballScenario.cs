@@ -21,21 +21,21 @@ namespace SolviZa.LemonCore.Sports.AttentionFootballScenario
         public CAttentionFootballScenario(IAppSystems appSystems_, CAssetManager assetManager_, int gameCount) : base(TScenarioType.Sports_AttentionFootball, appSystems_, assetManager_, gameCount)
         {
             //Create elements
-            Background = new CTextureDrawable(this, 0, Constants.BackgroundPosition, Textures.Background) { Width = DrawManager.Width };
+            Background = new CTextureDrawable(this, (int)TZLayer.Background, Constants.BackgroundPosition, Textures.Background) { Width = DrawManager.Width };
 
             var goalpostPos = new Vector2(512, 252);
-            Goalpost = new CTextureDrawable(this, 3, goalpostPos, Textures.GoalPost) { Alignment = TImageAlignment.Center };
+            Goalpost = new CTextureDrawable(this, (int)TZLayer.Goalpost, goalpostPos, Textures.GoalPost) { Alignment = TImageAlignment.Center };
 
             var gameData = PlayerSettings.GetGameData(PlayerSettings.SelectedGameType);
             // Difficulty and progress come from the selected game's saved data, and Restart
             // reloads them the same way.
-            Football = new CFootballManager(this, TouchManager, SoundSystem, 4, 2, gameData);
+            Football = new CFootballManager(this, TouchManager, SoundSystem, (int)TZLayer.BallForeground, (int)TZLayer.BallBackground, gameData);
             Football.PointChange += Football_PointChange;
 
             Referees = new List<CReferee>(Constants.RefereePositions.Length);
             foreach(var position in Constants.RefereePositions)
             {
-                var referee = new CReferee(this, 3, position);
+                var referee = new CReferee(this, (int)TZLayer.Goalpost, position);
                 Referees.Add(referee);
             }
 
@@ -43,7 +43,7 @@ namespace SolviZa.LemonCore.Sports.AttentionFootballScenario
             Fans = new List<CAnimatedDrawable>(count);
             for(int i = 0; i < count; i++)
             {
-                var fan = new CAnimatedDrawable(this, 1, Constants.FanPositions[i], Constants.FanInfos[i], true);
+                var fan = new CAnimatedDrawable(this, (int)TZLayer.Fans, Constants.FanPositions[i], Constants.FanInfos[i], true);
                 Fans.Add(fan);
             }
 
@@ -106,10 +106,10 @@ namespace SolviZa.LemonCore.Sports.AttentionFootballScenario
                     referee.StartScore();
 
                 //And add points
-                var volume = 0.5 * (points / 100f) + 0.5;
-                // Sound volume grows with the score, e.g. 100 points gives 1.0 and 50 points gives
-                // 0.75.
-                PointKeeper.AddPoints(points, volume, position);
+                var scale = 0.5 * (points / (float)Constants.MaxPoints) + 0.5;
+                // The point star grows with the score, e.g. 100 points gives scale 1.0 and 50 points
+                // gives 0.75.
+                PointKeeper.AddPoints(points, scale, position);
             }
             else
             {
@@ -175,8 +175,8 @@ namespace SolviZa.LemonCore.Sports.AttentionFootballScenario
         {
             // A new attention entry is stored with each completed game before the base save writes
             // settings.
-            var averageReactionTests = Football.GetAverageReactionMs();
-            var attentionData = new CAttentionData(DateTime.Now, averageReactionTests);
+            var averageReactionMs = Football.GetAverageReactionMs();
+            var attentionData = new CAttentionData(DateTime.Now, averageReactionMs);
             PlayerSettings.AttentionData.Add(attentionData);
             base.SaveData();
         }

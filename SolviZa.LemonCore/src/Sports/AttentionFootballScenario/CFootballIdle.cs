@@ -140,7 +140,7 @@ namespace SolviZa.LemonCore.Sports.AttentionFootballScenario
             {
                 FootTime += gameTime.ElapsedGameTime;
                 // The shoe stays on screen for about 50 ms after each kick.
-                if (FootTime.TotalMilliseconds >= 50)
+                if (FootTime.TotalMilliseconds >= Constants.FootAppearMs)
                 {
                     Foot.Visible = false;
                 }
@@ -184,16 +184,16 @@ namespace SolviZa.LemonCore.Sports.AttentionFootballScenario
             }
             // The ball is drawn centred, so its top-left corner is needed to build the hit box.
             Vector2 absolutePosition = Football.GetRelativePosition(TImageAlignment.TopLeft);
-            Rectangle rect1 = new Rectangle(
+            Rectangle ballBounds = new Rectangle(
                 (int)absolutePosition.X, (int)absolutePosition.Y, 
                 (int)Football.Width, (int)Football.Height);
 
             // The tap is tested as a 1x1 rectangle, so a tap counts only when it lands inside the
             // ball's bounds.
-            Rectangle rect2 = new Rectangle((int)position.X, (int)position.Y, 
+            Rectangle touchRect = new Rectangle((int)position.X, (int)position.Y, 
                 1, 1);
 
-            if (rect2.Intersects(rect1))
+            if (touchRect.Intersects(ballBounds))
             {
                 Kick();
             }

@@ -40,7 +40,7 @@ namespace SolviZa.LemonCore.Sports.AttentionFootballScenario
 			if (Points > 0)
 			{
 				FlyingGoal = Constants.GoalCenter;
-				FlyingScale = .2f;
+				FlyingScale = Constants.KickScoreScale;
 				FlyingArcPeriod = 0.33f;
 			}
 			else
@@ -48,7 +48,7 @@ namespace SolviZa.LemonCore.Sports.AttentionFootballScenario
 				// The miss goes to the side the ball started on, using 1024 as the screen width.
 				MissLeft = StartPosition.X > Width / 2;
 				FlyingGoal = MissLeft ? Constants.GoalLeft : Constants.GoalRight;
-				FlyingScale = .25f;
+				FlyingScale = Constants.KickMissScale;
 				FlyingArcPeriod = 0.25f;
 			}
 		}
@@ -161,9 +161,9 @@ namespace SolviZa.LemonCore.Sports.AttentionFootballScenario
 		}
 
 		private const float Width = 1024;
-		private const double FadeLength = 300;
-		private const double FlyingLength = 1500;
-		private const double MissLength = 3000;
+		private const double FadeLength = Constants.FadeMs;
+		private const double FlyingLength = Constants.KickAnimMs;
+		private const double MissLength = Constants.MissBounceMs;
 
 		private readonly int ForegroundZ, BackgroundZ;
 		private readonly int Points;

@@ -143,7 +143,7 @@ internal class CFootballManager: IDisposable
       this.Idle.SetVisible(false);
 
       CFootballKick footballKick = new CFootballKick(
-         this.ScenarioSystems, 4, 2, position, points);
+         this.ScenarioSystems, (int)TZLayer.BallForeground, (int)TZLayer.BallBackground, position, points);
 
       footballKick.Complete += this.Kick_Complete;
       this.KickedBalls.Add(footballKick);
@@ -155,7 +155,7 @@ internal class CFootballManager: IDisposable
       if (this.PointChange != null)
       {
          // A miss costs a fixed 25 points, reported at the idle ball's position.
-         this.PointChange(this, this.Idle.Position, -25);
+         this.PointChange(this, this.Idle.Position, Constants.MissPoints);
       } // End of if statement.
    } // End of Idle_Missed.
 

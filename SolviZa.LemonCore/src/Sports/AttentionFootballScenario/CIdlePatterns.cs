@@ -246,22 +246,22 @@ namespace SolviZa.LemonCore.Sports.AttentionFootballScenario
         private Vector2 PickRandomPoint()
         {
             // Targets must also be more than 200 units from this fixed point.
-            var center = new Vector2(44, 680);
+            var bottomLeft = new Vector2(Constants.BallRndLeft, Constants.BallBottom);
             Vector2 newTarget;
             do
             {
                 // Random.Next upper bounds are exclusive, so X ranges 44 to 980 and Y 480 to 680.
-                var x = Rng.Next(44, 981);
-                var y = Rng.Next(480, 681);
+                var x = Rng.Next(Constants.BallRndLeft, Constants.BallRndRight + 1);
+                var y = Rng.Next(Constants.BallTop, Constants.BallBottom + 1);
                 newTarget = new Vector2(x, y);
-            } while (!(ValidDist(newTarget, Position) && ValidDist(newTarget, center)));
+            } while (!(ValidDist(newTarget, Position) && ValidDist(newTarget, bottomLeft)));
             return newTarget;
         }
 
         private bool ValidDist(Vector2 a, Vector2 b)
         {
-            var dLeft = a - b;
-            var dist2 = dLeft.LengthSquared();
+            var delta = a - b;
+            var dist2 = delta.LengthSquared();
             // Compares squared lengths to avoid a square root; the distance must exceed 200.
             return dist2 > 200f * 200f;
         }
