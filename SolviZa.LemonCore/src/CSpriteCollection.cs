@@ -41,9 +41,9 @@ namespace SolviZa.LemonCore
         /// </summary>
         public void Dispose()
         {
-            foreach (var iCollection in Collection)
+            foreach (var iCollected in Collection)
             {
-                iCollection.Sprite.Dispose();
+                iCollected.Sprite.Dispose();
             }
             Collection.Clear();
         }
