@@ -74,8 +74,7 @@ namespace SolviZa.ScenarioFrameworkCore
                     continue;
                 }
 
-                TIdType assetEnum = IdEnumerator.Current;
-                loadedAsset = SafeLoad(assetEnum);
+                loadedAsset = SafeLoad(IdEnumerator.Current);
 
             } while (moreAssets && !loadedAsset);
 
@@ -177,8 +176,7 @@ namespace SolviZa.ScenarioFrameworkCore
         protected override TValueType Load(TIdType id)
         {
             string projectRelativePath = ConvertToPath(id);
-            TValueType result = ContentManager.Load<TValueType>(projectRelativePath);
-            return result;
+            return ContentManager.Load<TValueType>(projectRelativePath);
         }
     }
 

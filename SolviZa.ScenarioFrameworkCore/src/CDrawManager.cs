@@ -129,8 +129,8 @@ namespace SolviZa.ScenarioFrameworkCore
             CameraDirty = false;
 
             // Example: a viewport 1280 wide over a virtual width of 640 gives an X scale of 2.
-            _CameraMatrix = Matrix.CreateScale((float)GraphicsDevice.Viewport.Width / Width,
-                                               (float)GraphicsDevice.Viewport.Height / Height,
+            _CameraMatrix = Matrix.CreateScale(GraphicsDevice.Viewport.Width / Width,
+                                               GraphicsDevice.Viewport.Height / Height,
                                                1);
             // The inverse maps screen coordinates back to virtual coordinates.
             _InvertedCameraMatrix = Matrix.Invert(_CameraMatrix);

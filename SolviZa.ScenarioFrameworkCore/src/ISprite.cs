@@ -1,6 +1,5 @@
 using System;
 
-// Added for dependancies
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 

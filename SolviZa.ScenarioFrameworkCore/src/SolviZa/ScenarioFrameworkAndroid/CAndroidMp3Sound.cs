@@ -82,8 +82,8 @@ namespace SolviZa.ScenarioFrameworkAndroid
 			if (MediaPlayer != null) {
 				// -ln(1 - v) maps the linear percent to the player level, held at most 1; e.g. 0.5
 				// gives about 0.69 and 1 gives 1.
-				float log1 = (float)Math.Min (1.0, -Math.Log (1.0f - VolumePercent));
-				MediaPlayer.SetVolume (log1, log1);
+				float playerVolume = (float)Math.Min (1.0, -Math.Log (1.0f - VolumePercent));
+				MediaPlayer.SetVolume (playerVolume, playerVolume);
 			}
 		}
 
