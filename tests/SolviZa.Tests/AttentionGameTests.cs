@@ -149,9 +149,11 @@ namespace SolviZa.Tests
 				Assert.True(music.IsPlaying && music.Looping);
 				Assert.Equal(-Math.Log(0.6), music.LeftVolume, 5);
 				TapBall(game);
-				SoundEffectInstance kick = CGameHarness.Get<SoundEffectInstance>(CGameHarness.Get<Dictionary<int, ISound>>(sounds, "Sounds").Values.Single(), "Instance");
-				Assert.Equal(SoundState.Playing, kick.State);
-				Assert.Equal(0.5f, kick.Volume);
+				// The sound's own clock, not OpenAL's, says it plays: the placeholder wav is 100 ms of
+				// silence, which a slow frame can outlast.
+				ISound kick = CGameHarness.Get<Dictionary<int, ISound>>(sounds, "Sounds").Values.Single();
+				Assert.True(kick.IsPlaying());
+				Assert.Equal(0.5f, CGameHarness.Get<SoundEffectInstance>(kick, "Instance").Volume);
 
 				// Muted on the main screen: no music, and effects start nothing; with auto-adjust off a
 				// kick leaves the difficulty as it was.
