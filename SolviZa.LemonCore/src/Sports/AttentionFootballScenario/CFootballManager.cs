@@ -12,6 +12,7 @@ using System.Collections.Generic;
 internal class CFootballManager: IDisposable
 {
    private IScenarioSystems ScenarioSystems;
+   private readonly int ForegroundZ, BackgroundZ; // Layers a kicked ball flies on and fades behind the goal on.
    private CFootballIdle Idle; // What keeps the ball still when nothing is happening.
    private List<CFootballKick> KickedBalls = new List<CFootballKick>(); // What happens after the ball is kicked based on whether it's good or bad.
 
@@ -63,6 +64,8 @@ internal class CFootballManager: IDisposable
    {
       // Save passed in variables.
       this.ScenarioSystems = scenarioSystems_;
+      this.ForegroundZ = foregroundZ;
+      this.BackgroundZ = backgroundZ;
 
       this.Idle = new CFootballIdle(this.ScenarioSystems, touchManager, soundSystem, foregroundZ, gameData);
       this.Idle.Kicked += this.Idle_Kicked;
@@ -143,7 +146,7 @@ internal class CFootballManager: IDisposable
       this.Idle.SetVisible(false);
 
       CFootballKick footballKick = new CFootballKick(
-         this.ScenarioSystems, (int)TZLayer.BallForeground, (int)TZLayer.BallBackground, position, points);
+         this.ScenarioSystems, this.ForegroundZ, this.BackgroundZ, position, points);
 
       footballKick.Complete += this.Kick_Complete;
       this.KickedBalls.Add(footballKick);
